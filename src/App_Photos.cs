@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty Start and Update leave all behaviour to App.
+/// </summary>
+public class App_Photos : App
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}

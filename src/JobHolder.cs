@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class JobHolder : MonoBehaviour
+{
+    [SerializeField] private List<string> MissionSceneNames = null;
+}

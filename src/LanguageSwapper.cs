@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs in edit mode too, so the default language loads in the editor.
+/// </summary>
+[ExecuteInEditMode]
+public class LanguageSwapper : Singleton<LanguageSwapper>
+{
+    public string defaultLanguage = "en";
+
+	void Awake()
+    {
+        SetDefaultLanguage();
+	}
+
+    [ContextMenu("Default Language")]
+    void SetDefaultLanguage()
+    {
+        Language.DEFAULT_LANGUAGE = defaultLanguage;
+        ChangeLanguage(Language.DEFAULT_LANGUAGE);
+    }
+
+    public void ChangeLanguage(string code)
+    {
+        // The chosen code becomes the default, which GetDictionaryValue reloads when the table is
+        // empty.
+        defaultLanguage = code;
+        Language.DEFAULT_LANGUAGE = defaultLanguage;
+        Language.ChangeLanguage(Language.DEFAULT_LANGUAGE);
+    }
+}
