@@ -1,0 +1,7 @@
+// Precision a ClockTracker shows: hours and minutes, plus seconds, plus milliseconds.
+public enum ClockDepth
+{
+    hour_minute,
+    hour_minute_second,
+    hour_minute_second_milli
+}

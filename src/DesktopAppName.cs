@@ -1,0 +1,9 @@
+// Apps the desktop can open as windows; a window's AppID and a task bar button's AppUID name one.
+public enum DesktopAppName
+{
+    None,
+    Blueprint,
+    FileBrowser,
+    JobBoard,
+    Messenger
+}

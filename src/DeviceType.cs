@@ -1,0 +1,9 @@
+// Kinds of hackable device; an AccessPoint's ObjectType picks how access opens it.
+public enum DeviceType
+{
+    Desktop,
+    Keypad,
+    Camera,
+    Phone,
+    Vehicle
+}

@@ -1,0 +1,4 @@
+// Marks every GenericAssigner<T, U>, whatever its type arguments.
+public interface IGenericAssigner
+{
+}

@@ -1,0 +1,10 @@
+// Job and operator ranks, lowest first; JobRankings indexes its list and JobInfo counts stars by
+// the integer value.
+public enum JobRanking
+{
+    tutorial,
+    novice,
+    normal,
+    advanced,
+    expert
+}

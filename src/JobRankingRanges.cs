@@ -1,0 +1,8 @@
+// The rating range of one job rank, set in the inspector on JobRankings.
+using System;
+
+[Serializable]
+public class JobRankingRanges
+{
+    public int m_MinRating;
+}

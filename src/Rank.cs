@@ -1,0 +1,5 @@
+// The operator's current rank; the job board lets through only jobs of exactly this rank.
+public static class Rank
+{
+    public static JobRanking Operator = JobRanking.tutorial;
+}

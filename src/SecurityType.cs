@@ -1,0 +1,7 @@
+// How a device is protected: not at all, by a keypad PIN, or by a username and password.
+public enum SecurityType
+{
+    none,
+    keypad,
+    password
+}

@@ -1,0 +1,4 @@
+// Console command "phreak": opens a phone by its number (body still to come).
+public class cmdPhreak : CommandProcess
+{
+}

@@ -1,0 +1,6 @@
+// Axis a Slider's handle moves along.
+public enum sliderOrientation
+{
+    horizontal,
+    vertical
+}
