@@ -43,18 +43,27 @@ public class GameHost
         BootSystem.BootComplete += () => m_Out.WriteLine("[desktop]");
     }
 
-    /// <summary>Static state of the game's classes back to what a fresh start has.</summary>
-    static void ResetGameStatics()
+    static List<(FieldInfo field, object value)> s_StaticsAtStart;
+
+    /// <summary>Static state of the game's classes back to what a fresh start has: their values
+    /// right after their static initialisers ran, recorded the first time.</summary>
+    public static void ResetGameStatics()
     {
-        foreach (Type t in typeof(Console).Assembly.GetTypes())
+        if (s_StaticsAtStart == null)
         {
-            if (t.ContainsGenericParameters)
-                continue;
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly)
-                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            t.TypeInitializer?.Invoke(null, null);
+            s_StaticsAtStart = new List<(FieldInfo, object)>();
+            foreach (Type t in typeof(Console).Assembly.GetTypes())
+            {
+                if (t.ContainsGenericParameters)
+                    continue;
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly)
+                        s_StaticsAtStart.Add((f, f.GetValue(null)));
+            }
         }
+        foreach (var (field, value) in s_StaticsAtStart)
+            field.SetValue(null, value);
     }
 
     public float Time { get { return UnityEngine.Time.time; } }
@@ -216,7 +225,7 @@ public class GameHost
         Button found = null;
         foreach (Button b in ActiveInDrawOrder<Button>())
         {
-            if (!b.interactable)
+            if (!b.IsInteractable())
                 continue;
             if (Same(b.name, text) || b.GetComponentsInChildren<TMP_Text>().Any(t => Same(Plain(t.text), text))
                 || b.GetComponentsInChildren<Text>().Any(t => Same(t.text, text)))
@@ -290,7 +299,8 @@ public class GameHost
 
     #region Output
 
-    /// <summary>The texts each open window shows, window by window, then the rest of the desktop.</summary>
+    /// <summary>The texts each open window shows, window by window, then the rest of the desktop.
+    /// Texts side by side (same parent) share a line; button labels show in brackets.</summary>
     public string Screen()
     {
         StringWriter w = new StringWriter();
@@ -298,25 +308,40 @@ public class GameHost
         foreach (Window window in ActiveInDrawOrder<Window>())
         {
             w.WriteLine("--- " + WindowTitle(window) + " ---");
-            foreach (TMP_Text t in window.GetComponentsInChildren<TMP_Text>())
-            {
-                inWindows.Add(t);
-                WriteText(w, t);
-            }
+            TMP_Text[] texts = window.GetComponentsInChildren<TMP_Text>();
+            inWindows.UnionWith(texts);
+            WriteTexts(w, texts.Where(t => t.name != "WindowTitle"));
         }
         w.WriteLine("--- DESKTOP ---");
-        foreach (TMP_Text t in ActiveInDrawOrder<TMP_Text>())
-            if (!inWindows.Contains(t))
-                WriteText(w, t);
+        WriteTexts(w, ActiveInDrawOrder<TMP_Text>().Where(t => !inWindows.Contains(t)));
         return w.ToString();
     }
 
-    static void WriteText(TextWriter w, TMP_Text t)
+    static void WriteTexts(TextWriter w, IEnumerable<TMP_Text> texts)
     {
-        string text = Plain(t.text).Trim('\n');
-        if (text.Length == 0 || t.name == "WindowTitle")
-            return;
-        w.WriteLine(t.name + ": " + text);
+        Transform line = null;
+        string pending = null;
+        foreach (TMP_Text t in texts)
+        {
+            string text = Plain(t.text).Trim('\n');
+            if (text.Length == 0 || !Visible(t))
+                continue;
+            if (t.name == "Label" && t.GetComponentInParent<Button>() != null)
+                text = "[" + text + "]";
+            Button row = t.GetComponentInParent<Button>();
+            Transform group = row != null ? row.transform : t.transform.parent;
+            if (pending != null && group == line && !text.Contains('\n') && !pending.Contains('\n'))
+                pending += "  " + text;
+            else
+            {
+                if (pending != null)
+                    w.WriteLine(pending);
+                pending = text;
+            }
+            line = group;
+        }
+        if (pending != null)
+            w.WriteLine(pending);
     }
 
     static string WindowTitle(Window window)
@@ -356,9 +381,10 @@ public class GameHost
 
         foreach (TMP_Text text in Watched())
         {
-            // A text is printed once it has stood still for a frame, so a reveal shows whole lines.
+            // A revealing text is printed once it has stood still for a frame, so it shows whole lines.
             string now = Visible(text) ? Plain(text.text) : string.Empty;
-            if (!m_Seen.TryGetValue(text, out string seen) || seen != now)
+            bool revealing = text.GetComponent<TextReveal>() != null;
+            if (revealing && (!m_Seen.TryGetValue(text, out string seen) || seen != now))
             {
                 m_Seen[text] = now;
                 continue;
@@ -381,13 +407,16 @@ public class GameHost
         }
     }
 
-    /// <summary>Not faded out by a canvas group above it.</summary>
+    /// <summary>Not faded out by a canvas group above it, and inside its window's width (windows clip).</summary>
     static bool Visible(Component c)
     {
         for (Transform t = c.transform; t != null; t = t.parent)
         {
             CanvasGroup group = t.GetComponent<CanvasGroup>();
             if (group != null && group.alpha < 0.05f)
+                return false;
+            Window window = t.GetComponent<Window>();
+            if (window != null && Math.Abs(c.transform.position.x - t.position.x) > t.GetComponent<RectTransform>().rect.width / 2f + 1f)
                 return false;
         }
         return true;

@@ -6,5 +6,6 @@ public static class Scenes
     public static void Register()
     {
         SceneManager.RegisterScene(TerminalScene.Name, TerminalScene.Build);
+        SceneManager.RegisterScene(SandboxScene.Name, SandboxScene.Build);
     }
 }

@@ -63,12 +63,14 @@ public partial class TerminalScene
 
         BuildDesktop();
         BuildOS();
+        BuildJobServer();
         BuildWindowPrefabs();
+        BuildJobBoard();
         BuildConsoleWindow();
         BuildTaskbar();
+        BuildMissionSystem();
         BuildBoot();
         BuildIntroCall();
-        BuildMissionSystems();
     }
 
     void BuildDesktop()

@@ -12,5 +12,7 @@ public class Client_Program : MonoBehaviour
         // subfolder there.
         var _programFolder = fileSystem.CurrentFolder.GetFolder("programs");
         programRoot = _programFolder.AddFolder(new OS_Folder(ProgramFolderName));
+        // Populate links every other folder to its file system; the browser and prompt need it here too.
+        programRoot.m_FileSystemRef = fileSystem;
     }
 }

@@ -229,7 +229,7 @@ public class Console : MonoBehaviour
         }
     }
 
-    private void removeCharacter()
+    public void removeCharacter()
     {
         if (currentInput.Length > 0)
         {
@@ -456,11 +456,11 @@ public class Console : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs at least one parameter, because parameters[0] is shown as the command name.
+    /// parameters[0] is shown as the command name, or the command itself when there is none.
     /// </summary>
     public void outputHelp(Command cmd, string help)
     {
-        addOutput("Help file for command \"" + cmd.parameters[0] + "\"\n" + help);
+        addOutput("Help file for command \"" + (cmd.parameters.Count > 0 ? cmd.parameters[0] : cmd.command) + "\"\n" + help);
     }
 
     private void outputCommandNotYetImplemented(Command cmd)
@@ -488,6 +488,7 @@ public class Console : MonoBehaviour
                     addOutput("RM [filename] - Deletes the specified file from the connected computer'");
                     break;
                 case "copy":
+                case "cp":
                     addOutput("CP [filename] - Copies the specified file to your local machine'");
                     break;
                 case "open":

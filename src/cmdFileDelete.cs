@@ -1,4 +1,4 @@
-// Console command "rm": deletes a file on the accessed PC (body still to come).
+// Console command slot for "rm": Console declares it but never adds it; cmdFileBrowser deletes files.
 public class cmdFileDelete : CommandProcess
 {
 }

@@ -1,4 +1,4 @@
-// Console command "help": lists commands and explains a topic (body still to come).
+// Console command "help": Console prints the help itself; this only receives the mission's WorldData.
 public class cmdHelp : CommandProcess
 {
 }

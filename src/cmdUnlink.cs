@@ -17,7 +17,7 @@ public class cmdUnlink : CommandProcess
         if( consoleRef.shouldDisplayHelp( cmd ) )
         {
             outputHelp(cmd, "Leave currently connected desktop");
-
+            return;
         }
 
         int parameters = cmd.parameters.Count;

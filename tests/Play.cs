@@ -34,6 +34,17 @@ public sealed class Play
 
     public TerminalScene Terminal { get { return TerminalScene.Current; } }
 
+    public SandboxScene Sandbox { get { return SandboxScene.Current; } }
+
+    /// <summary>A booted game with the tutorial mission accepted from the job board and loaded.</summary>
+    public static Play Mission()
+    {
+        Play play = Boot();
+        string output = play.Type("launch jobboard", "!wait 1", "!click " + TerminalScene.TutorialTitle, "!wait 1", "!click Accept", "!wait 10");
+        Assert.Contains("Mission loaded", output);
+        return play;
+    }
+
     /// <summary>Types the lines (or host commands) and returns what was printed meanwhile.</summary>
     public string Type(params string[] lines)
     {
