@@ -34,6 +34,9 @@ public class AutoRotate : MonoBehaviour {
 
     private void Update()
     {
+        // Without a speed (RotateOnStart off) it stays still instead of dividing by zero.
+        if (currentSpeed == 0)
+            return;
        
             // Per-frame step = RotationAngle / currentSpeed, so a larger speed turns it more
             // slowly.

@@ -38,7 +38,7 @@ public class GenericAssigner<T, U> : MonoBehaviour, IGenericAssigner
         if (findTime == FindTime.Enable)
             Find();
     }
-    void Start()
+    protected virtual void Start()
     {
         if (findTime == FindTime.Start)
             Find();

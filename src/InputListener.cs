@@ -13,6 +13,10 @@ public class InputListener : MonoBehaviour {
         RegisterListener ();
     }
 
+    public virtual void OnDisable () {
+        UnregisterListener ();
+    }
+
     public virtual void RegisterListener () {
         m_Console.AddListener (this);
     }

@@ -89,6 +89,9 @@ public class KeypadApp : MonoBehaviour
 
     public void InputDigit(int _digit, bool _propogate)
     {
+        if (m_CodeEntryGroup.alpha == 0f)
+            return;
+
         // The index is not checked here; more than m_PasscodeLength digits before a submit will go
         // out of range.
         m_KeycodeInput[m_CurrentIndex] = _digit;
@@ -116,8 +119,9 @@ public class KeypadApp : MonoBehaviour
         if(m_CurrentIndex > 0)
         {
             m_CurrentIndex--;
-            // Only the slot is cleared; the display is not refreshed here.
             m_KeycodeInput[m_CurrentIndex] = -1;
+            SetDisplay();
+            FindObjectOfType<Console>().removeCharacter();
         }
     }
 
@@ -210,6 +214,7 @@ public class KeypadApp : MonoBehaviour
         //adjust on server
         Security_Keypad _keypad = m_LinkedKeypad.GetComponent<Security_Keypad>();
         _keypad.isLocked = locked;
+        m_LinkedKeypad.m_IsLocked = locked;
     }
 
     public void Disconnect()

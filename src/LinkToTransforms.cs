@@ -11,12 +11,12 @@ public class LinkToTransforms : GenericAssigner<Transform, LinkToTransforms>
 
     protected override void Assign(LinkToTransforms assignee, List<Transform> assigned)
     {
-        // The incoming list replaces the old one; it is not copied.
-        assignee.targetTransforms = assigned;
+        assignee.AssignTransforms(assigned);
     }
 
-    void Start()
+    protected override void Start()
     {
+        base.Start();
         if (targetTransforms == null)
         {
             targetTransforms = new List<Transform>();

@@ -52,6 +52,7 @@ public class MessengerNarrative : MonoBehaviour
     {
         WindowManager windowManager = GameObject.FindGameObjectWithTag("WindowManager").GetComponent<WindowManager>();
         Window _window = windowManager.FindWindow_TaskbarType(DesktopAppName.Messenger);
+        MessengerApp = _window.GetComponentInChildren<NotificationManager>();
     }
 
 }

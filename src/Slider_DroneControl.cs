@@ -8,6 +8,10 @@ public class Slider_DroneControl : Slider
 
     private void Update()
     {
+        if (this.isSliding == true)
+        {
+            this.UpdateSlidePercentage();
+        }
     }
 
     /// <summary>

@@ -62,6 +62,12 @@ public class WallpaperElement : MonoBehaviour
             return;
         }
 
+        _delayTime += Time.deltaTime;
+        if(_delayTime >= _randomDelayWait)
+        {
+            FadeStart = false;
+            StartCoroutine(Fader());
+        }
     }
 
     private void UpdateAlpha()

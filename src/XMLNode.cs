@@ -159,9 +159,7 @@ public class XMLNodeList : ArrayList
         XMLNode ret = null;
         // An empty list makes the index -1, which throws.
         ret = (XMLNode)this[Count - 1];
-        // Remove deletes the first equal element. With duplicate references that can be an earlier
-        // entry, not the last one.
-        Remove(ret);
+        RemoveAt(Count - 1);
         return ret;
     }
 
