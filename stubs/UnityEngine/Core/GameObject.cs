@@ -14,7 +14,7 @@ namespace UnityEngine
         internal SceneData m_Scene;
         internal string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
+        internal GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, true) { }
 
@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public Transform transform { get { return m_Transform; } }
 
-        public GameObject gameObject { get { return this; } }
+        internal GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
 

@@ -93,7 +93,7 @@ namespace UnityEngine
     {
         [SerializeField] string m_Text = string.Empty;
 
-        public TextAsset() { }
+        internal TextAsset() { }
 
         internal TextAsset(string text) { m_Text = text; }
 
