@@ -410,11 +410,10 @@ public class GameHost
     /// <summary>Not faded out by a canvas group above it, and inside its window's width (windows clip).</summary>
     static bool Visible(Component c)
     {
+        if (!CanvasGroup.GroupsAllow(c.transform, g => g.alpha >= 0.05f))
+            return false;
         for (Transform t = c.transform; t != null; t = t.parent)
         {
-            CanvasGroup group = t.GetComponent<CanvasGroup>();
-            if (group != null && group.alpha < 0.05f)
-                return false;
             Window window = t.GetComponent<Window>();
             if (window != null && Math.Abs(c.transform.position.x - t.position.x) > t.GetComponent<RectTransform>().rect.width / 2f + 1f)
                 return false;

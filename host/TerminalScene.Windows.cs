@@ -71,7 +71,7 @@ public partial class TerminalScene
     /// <summary>A canvas group faded by CanvasGroupFade, starting at the given alpha.</summary>
     static CanvasGroupFade Fader(GameObject go, float alpha)
     {
-        go.AddComponent<CanvasGroup>().alpha = alpha;
+        Group(go, alpha);
         return Add<CanvasGroupFade>(go, "fadeTime", 0.25f, "startAt0Alpha", true, "defaultAlpha", alpha);
     }
 

@@ -100,8 +100,7 @@ public partial class TerminalScene
     {
         GameObject go = UI(name, parent, active);
         go.GetComponent<RectTransform>().sizeDelta = new Vector2(800f, 600f);
-        go.AddComponent<CanvasGroup>();
-        Add<CanvasGroupFade>(go, "fadeTime", 0.25f, "startAt0Alpha", true, "defaultAlpha", 0f);
+        Fader(go, 0f);
         go.AddComponent<WindowScaler>();
         Window window = go.AddComponent<Window>();
 
