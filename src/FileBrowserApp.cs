@@ -44,12 +44,12 @@ public class FileBrowserApp : MonoBehaviour
         //init lists
         m_Folders = new List<BrowserElement>();
 
-        // This runs before PopulateRoot changes CurrentFolder, so the tree is built from whatever
-        // folder was current on entry.
-        PopulateFolders(TreeParent);
         // PopulateRoot goes through FolderSelected with propagation on, so m_ConsoleRef has to be
         // found before this point.
         PopulateRoot();
+        // This runs after PopulateRoot sets CurrentFolder back to the root, so the tree always
+        // holds the PC's top folders.
+        PopulateFolders(TreeParent);
         SetPCName();
 
         ResetDetails();

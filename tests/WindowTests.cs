@@ -113,6 +113,10 @@ public class WindowTests
         Assert.Contains("You have left RECEPTION-PC", closed);
         Assert.Contains("[window closed: FILE BROWSER]", closed);
         Assert.Equal(">", prompt.text);
+
+        // Left from a subfolder, the next access still shows the PC's top folders in the tree.
+        play.Type("access RECEPTION-PC", "!wait 1");
+        Assert.Equal(new[] { "documents", "mail", "programs" }, Part<Transform>(Opened(play, "FILE BROWSER"), "Tree").GetComponentsInChildren<BrowserElement>().Select(e => Text(e, "Name")));
     }
 
     [Fact]
