@@ -106,6 +106,7 @@ public class WindowTests
         play.Type("cd..", "!click mail");
         Assert.Equal("> mail", Text(browser, "Path"));
         Assert.Contains("Subject: ", play.Type("!click welcome"));
+        Assert.Equal("Your account is ready.\nThe admin login is kept in logins on this PC.", Text(browser, "MailBody"));
         Assert.True(Part<Transform>(browser, "MailView").gameObject.activeSelf);
         Assert.False(Part<Transform>(browser, "FileText").gameObject.activeSelf);
 
