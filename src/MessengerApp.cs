@@ -18,12 +18,11 @@ public class MessengerApp : MonoBehaviour
     {
         MessengerServer = FindObjectOfType<MessengerNarrative>();
 
-        // This list is built and then never used; history only arrives through
-        // PopulateMessageHistory.
         List<string> _history = new List<string>();
         _history.Add("A test string to see if working");
         _history.Add("Morning all. Fat burning cardio and crazy 8s done");
         _history.Add("Mornig Delphine - welcome to the group!");
+        PopulateMessageHistory(_history);
     } 
 
     public void PopulateMessageHistory(List<string> _messages)

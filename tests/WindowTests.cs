@@ -267,6 +267,7 @@ public class WindowTests
         Play play = Play.Boot();
         play.Host.Run(TerminalScene.NarrativeWakeDelay + 6f - play.Host.Time);
         Window messenger = Opened(play, "MESSENGER");
+        Assert.Equal(3, messenger.GetComponentsInChildren<IM_Message>().Length);
         NotificationMessage[] notes = messenger.GetComponentsInChildren<NotificationMessage>();
         Assert.Equal("Client: a new contract is waiting on the job board.", Text(notes.Single(), "NotificationText"));
         Assert.Equal(1f, notes[0].GetComponent<CanvasGroup>().alpha);
