@@ -278,9 +278,12 @@ public class GameHost
         float until = UnityEngine.Time.time + hold;
         while (UnityEngine.Time.time < until)
             yield return true;
-        if (target != null)
-            foreach (IEndDragHandler h in target.GetComponents<IEndDragHandler>())
-                h.OnEndDrag(new PointerEventData(end, Vector2.zero, Vector2.zero));
+        if (target == null)
+            yield break;
+        foreach (IEndDragHandler h in target.GetComponents<IEndDragHandler>())
+            h.OnEndDrag(new PointerEventData(end, Vector2.zero, Vector2.zero));
+        foreach (IPointerUpHandler h in target.GetComponents<IPointerUpHandler>())
+            h.OnPointerUp(new PointerEventData(end, Vector2.zero, Vector2.zero));
     }
 
     void Scroll(string name, float dy)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using TMPro;
 using UGUI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using UnityEngine.UI;
@@ -210,18 +211,20 @@ public partial class TerminalScene
         drone.CameraFeed = At("Feed", content.transform, 0f, 60f, 500f, 344f).AddComponent<RawImage>();
         Set(Stick<Thumbstick_DroneControl>("DroneStick", content.transform, -250f, -180f), "DroneWindow", drone);
         Set(Track<Slider_DroneControl>("DroneHeight", content.transform, 330f, 0f, true, 0.5f), "DroneWindow", drone);
-        // The buttons hold their direction until another is pressed: Up, Down, or Hover to stop climbing.
-        ButtonVertical_DroneControl up = Add<ButtonVertical_DroneControl>(Button("Up", content.transform, "UP").gameObject,
-            "DroneWindow", drone, "m_Direction", DroneDirection.up);
-        ButtonVertical_DroneControl down = Add<ButtonVertical_DroneControl>(Button("Down", content.transform, "DOWN").gameObject,
-            "DroneWindow", drone, "m_Direction", DroneDirection.down);
-        Button hover = Button("Hover", content.transform, "HOVER");
-        foreach (var (button, upOn, downOn) in new[] { (up.GetComponent<Button>(), true, false), (down.GetComponent<Button>(), false, true), (hover, false, false) })
-            foreach (var (control, on) in new[] { (up, upOn), (down, downOn) })
+        // An event trigger on each button holds its direction while the pointer is down.
+        foreach (var (name, label, direction) in new[] { ("Up", "UP", DroneDirection.up), ("Down", "DOWN", DroneDirection.down) })
+        {
+            GameObject button = Button(name, content.transform, label).gameObject;
+            ButtonVertical_DroneControl control = Add<ButtonVertical_DroneControl>(button, "DroneWindow", drone, "m_Direction", direction);
+            EventTrigger trigger = button.AddComponent<EventTrigger>();
+            foreach (var (type, pressed) in new[] { (EventTriggerType.PointerDown, true), (EventTriggerType.PointerUp, false) })
             {
-                button.onClick.AddPersistentListener(control, "ToggleButton", on);
-                button.onClick.AddPersistentListener(control, "UpdateResponse");
+                EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
+                entry.callback.AddPersistentListener(control, "ToggleButton", pressed);
+                entry.callback.AddPersistentListener(control, "UpdateResponse");
+                trigger.triggers.Add(entry);
             }
+        }
         return window;
     }
 

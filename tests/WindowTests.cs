@@ -178,16 +178,18 @@ public class WindowTests
         Assert.InRange(drone.transform.position.z - start.z, 4.5f, 5.6f);
         Assert.Equal(0f, move.customFeed_forward);
 
-        // The height slider at the top climbs at half the climb speed and holds there; the buttons climb, sink and hover.
+        // The height slider at the top climbs at half the climb speed and holds there; UP and DOWN climb and sink only while held.
         play.Type("!drag DroneHeight 0 150 0.2");
         Assert.Equal(0.5f, move.customFeed_upward);
-        play.Type("!click DOWN");
-        Assert.Equal(new[] { 0f, 1f }, new[] { move.customFeed_upward, move.customFeed_downward });
-        play.Type("!click UP");
+        play.Host.Enqueue("!drag Up 0 0 1");
+        play.Wait(0.5f);
         Assert.Equal(new[] { 1f, 0f }, new[] { move.customFeed_upward, move.customFeed_downward });
-        float y = drone.transform.position.y;
-        play.Type("!click HOVER");
+        play.Wait(1f);
         Assert.Equal(new[] { 0f, 0f }, new[] { move.customFeed_upward, move.customFeed_downward });
+        float y = drone.transform.position.y;
+        play.Type("!drag Down 0 0 1");
+        Assert.True(drone.transform.position.y < y);
+        y = drone.transform.position.y;
         play.Wait(1f);
         Assert.True(drone.transform.position.y > start.y);
         Assert.InRange(drone.transform.position.y - y, -0.01f, 0.01f);
