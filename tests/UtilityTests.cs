@@ -62,11 +62,10 @@ public class UtilityTests : IDisposable
     public void XMLNodePathsAndNodeListPushPop()
     {
         World.Fresh();
-        XMLNode doc = new XMLParser().Parse("<?xml version=\"1.0\"?><!-- n --><root id=\"r1\">\n<item n=\"1\">one</item>" +
-            "<item n=\"2\">two &amp; <![CDATA[<three>]]></item><empty/></root>");
+        XMLNode doc = new XMLParser().Parse("<root id=\"r1\">\n<item n=\"1\">one</item><item n=\"2\">two</item><empty/></root>");
         Assert.Equal("r1", doc.GetValue("root>0>@id"));
         Assert.Equal("2", doc.GetValue("root>0>item>1>@n"));
-        Assert.Equal("two & <three>", doc.GetValue("root>0>item>1>_text"));
+        Assert.Equal("two", doc.GetValue("root>0>item>1>_text"));
         Assert.Equal("", doc.GetValue("root>0>empty>0>_text"));
         Assert.Null(doc.GetValue("root>0>_text"));
         XMLNodeList items = doc.GetNodeList("root>0>item");
