@@ -4,11 +4,5 @@ namespace SimpleJSON
     public enum JSONBinaryTag
     {
         Array = 1,
-        Class = 2,
-        Value = 3,
-        IntValue = 4,
-        DoubleValue = 5,
-        BoolValue = 6,
-        FloatValue = 7,
     }
 }  // end namespace SimpleJSON

@@ -6,8 +6,6 @@ namespace SimpleJSON
 {
     public class JSONNode
     {
-        public JSONNode() { }
-
         /// <summary>
         /// A plain node has no children: reads give null and writes are ignored.
         /// </summary>
@@ -45,11 +43,6 @@ namespace SimpleJSON
         public virtual IEnumerable<JSONNode> Children
         {
             get { yield break; }
-        }
-
-        public override string ToString()
-        {
-            return ToString("");
         }
 
         public virtual string ToString(string aPrefix)
