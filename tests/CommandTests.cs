@@ -115,7 +115,6 @@ public class CommandTests
     [Fact]
     public void LaunchOpensOneWindowPerApp()
     {
-        World.Fresh();
         Play play = Play.Boot();
         Assert.Contains("Launching messenger", play.Type("launch messenger", "!wait 1", "launch Messenger", "!wait 1"));
         Assert.Equal(1, Windows(play, w => w.AppID == DesktopAppName.Messenger));
@@ -127,7 +126,6 @@ public class CommandTests
     [Fact]
     public void BadInputAndHelpBeforeAMission()
     {
-        World.Fresh();
         Play play = Play.Boot();
         string[,] cases =
         {

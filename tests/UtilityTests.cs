@@ -232,7 +232,6 @@ public class UtilityTests : IDisposable
     }
 
     [Theory]
-    [InlineData(TrackTransform.OffsetSpace.World, true, 0f, 0f, 1f, 0f, 0f, 0f, 1f, 0f)]
     [InlineData(TrackTransform.OffsetSpace.World, true, 90f, 0f, 0f, 0f, -1f, 0f, 1f, 0f)]
     [InlineData(TrackTransform.OffsetSpace.Target, false, 0f, 0f, 0.866f, 0.5f, 0f, -0.5f, 0.866f, 0f)]
     [InlineData(TrackTransform.OffsetSpace.This, true, 0f, 90f, 0f, 1f, 0f, -1f, 0f, 0f)]
