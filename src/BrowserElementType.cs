@@ -1,4 +1,6 @@
-// What a file browser entry stands for: a file or a folder.
+/// <summary>
+/// What a file browser entry stands for: a file or a folder.
+/// </summary>
 public enum BrowserElementType
 {
     Element_File,

@@ -1,4 +1,6 @@
-// Precision a ClockTracker shows: hours and minutes, plus seconds, plus milliseconds.
+/// <summary>
+/// Precision a ClockTracker shows: hours and minutes, plus seconds, plus milliseconds.
+/// </summary>
 public enum ClockDepth
 {
     hour_minute,

@@ -1,4 +1,6 @@
-// Kinds of hackable device; an AccessPoint's ObjectType picks how access opens it.
+/// <summary>
+/// Kinds of hackable device; an AccessPoint's ObjectType picks how access opens it.
+/// </summary>
 public enum DeviceType
 {
     Desktop,

@@ -1,4 +1,6 @@
-// Vertical direction a drone control button flies the drone.
+/// <summary>
+/// Vertical direction a drone control button flies the drone.
+/// </summary>
 public enum DroneDirection
 {
     up,

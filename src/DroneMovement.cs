@@ -1,6 +1,8 @@
-// Flies a drone from the control feeds its window sets: forward/back, climb/descend and turning.
 using UnityEngine;
 
+/// <summary>
+/// Flies a drone from the control feeds its window sets: forward/back, climb/descend and turning.
+/// </summary>
 public class DroneMovement : MonoBehaviour
 {
     // Each feed is a held amount from 0 to 1 (Drone clamps the stick, the buttons send 0 or

@@ -1,4 +1,6 @@
-// Marks every GenericAssigner<T, U>, whatever its type arguments.
+/// <summary>
+/// Marks every GenericAssigner<T, U>, whatever its type arguments.
+/// </summary>
 public interface IGenericAssigner
 {
 }

@@ -1,6 +1,8 @@
-// Implemented by playable behaviours that keep a reference to the timeline clip they play for.
 using UnityEngine.Timeline;
 
+/// <summary>
+/// Implemented by playable behaviours that keep a reference to the timeline clip they play for.
+/// </summary>
 public interface IReferenceTimelineClip
 {
     TimelineClip timelineClip { get; set; }

@@ -1,4 +1,6 @@
-// Whether LinkToTransforms turns its targets on or off at Start.
+/// <summary>
+/// Whether LinkToTransforms turns its targets on or off at Start.
+/// </summary>
 public enum InitialState
 {
     Enable,

@@ -1,6 +1,8 @@
-// The rating range of one job rank, set in the inspector on JobRankings.
 using System;
 
+/// <summary>
+/// The rating range of one job rank, set in the inspector on JobRankings.
+/// </summary>
 [Serializable]
 public class JobRankingRanges
 {

@@ -90,7 +90,9 @@ public class KeypadApp : MonoBehaviour
     public void InputDigit(int _digit, bool _propogate)
     {
         if (m_CodeEntryGroup.alpha == 0f)
+        {
             return;
+        }
 
         // The index is not checked here; more than m_PasscodeLength digits before a submit will go
         // out of range.

@@ -1,4 +1,6 @@
-// Kind of value a MassPropertyBlock property holds; Alpha blends a colour's alpha only.
+/// <summary>
+/// Kind of value a MassPropertyBlock property holds; Alpha blends a colour's alpha only.
+/// </summary>
 public enum MaterialPropertyType
 {
     Float,

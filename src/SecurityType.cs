@@ -1,4 +1,6 @@
-// How a device is protected: not at all, by a keypad PIN, or by a username and password.
+/// <summary>
+/// How a device is protected: not at all, by a keypad PIN, or by a username and password.
+/// </summary>
 public enum SecurityType
 {
     none,

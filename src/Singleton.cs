@@ -1,6 +1,8 @@
-// Base for components that have one instance in the scene, reached through Instance.
 using UnityEngine;
 
+/// <summary>
+/// Base for components that have one instance in the scene, reached through Instance.
+/// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     private static T m_Instance;

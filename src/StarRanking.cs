@@ -1,7 +1,9 @@
-// Shows a job's rank on the job board as a row of stars.
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Shows a job's rank on the job board as a row of stars.
+/// </summary>
 public class StarRanking : MonoBehaviour
 {
     [SerializeField]

@@ -18,9 +18,13 @@ public class TypingDisplay : MonoBehaviour
     public void ToggleTyping(bool isTyping)
     {
         if (isTyping)
+        {
             StartTyping();
+        }
         else
+        {
             StopTyping();
+        }
     }
 
     //handling for the lean tween

@@ -1,6 +1,8 @@
-// The box the blueprint camera may pan within: m_Size centred on this object's position.
 using UnityEngine;
 
+/// <summary>
+/// The box the blueprint camera may pan within: m_Size centred on this object's position.
+/// </summary>
 public class WorldBounds : MonoBehaviour
 {
     /// <summary>

@@ -1,4 +1,3 @@
-// Console file commands on the accessed PC: dir/ls, cd, cd.., cat, cp, rm.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Console command "launch": opens a desktop app such as the job board.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Console command "netmap": lists and marks the connected network's devices.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Console command "phreak": opens a phone by its number.
 using UnityEngine;
 
 /// <summary>

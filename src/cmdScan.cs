@@ -1,4 +1,3 @@
-// Console command "scan": lists the mission area's public networks.
 using UnityEngine;
 
 /// <summary>

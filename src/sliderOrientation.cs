@@ -1,4 +1,6 @@
-// Axis a Slider's handle moves along.
+/// <summary>
+/// Axis a Slider's handle moves along.
+/// </summary>
 public enum sliderOrientation
 {
     horizontal,

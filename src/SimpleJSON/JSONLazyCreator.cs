@@ -1,7 +1,9 @@
-// Stands for a child that does not exist yet: reading it gives more lazy nodes, and the first
-// value written through it creates an array holding that value and adds it to the parent.
 namespace SimpleJSON
 {
+    /// <summary>
+    /// Stands for a child that does not exist yet: reading it gives more lazy nodes, and the first
+    /// value written through it creates an array holding that value and adds it to the parent.
+    /// </summary>
     public class JSONLazyCreator : JSONNode
     {
         private JSONNode m_Node;

@@ -1,9 +1,12 @@
-// Base of every SimpleJSON node; a plain node is empty, and containers such as JSONArray override.
 using System.Collections.Generic;
 using System.IO;
 
 namespace SimpleJSON
 {
+    /// <summary>
+    /// Base of every SimpleJSON node; a plain node is empty, and containers such as JSONArray
+    /// override.
+    /// </summary>
     public class JSONNode
     {
         /// <summary>
