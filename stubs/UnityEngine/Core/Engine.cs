@@ -36,7 +36,6 @@ namespace UnityEngine
         /// <summary>Rendering work of the other stand-ins, run once a frame after LateUpdate.</summary>
         internal static event Action FrameRender;
         internal static event Action ResetState;
-        static bool s_InEndOfFrame;
 
         /// <summary>Unloads everything and starts again from an empty, loaded scene at time 0.</summary>
         internal static void Reset()
@@ -73,9 +72,7 @@ namespace UnityEngine
             Guard(() => FrameRender?.Invoke());
             ForEachBehaviour(b => b.m_Started, "OnRenderObject");
             ForEachBehaviour(b => b.m_Started, "OnGUI");
-            s_InEndOfFrame = true;
             RunCoroutines(true);
-            s_InEndOfFrame = false;
             FlushDestroy();
             Input.Clear();
         }

@@ -52,5 +52,9 @@ public struct Vector3
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
+    /// <summary>Exact, component by component, as a struct's own equality is; the operators are approximate.</summary>
+    public override bool Equals(object other) => other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
+    public override int GetHashCode() => HashCode.Combine(x, y, z);
+
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 }
