@@ -16,12 +16,10 @@ namespace TMPro
         /// <summary>Width of one character, as a fraction of the font size.</summary>
         internal const float CharWidth = 0.5f;
 
-        internal float fontSize { get { return m_fontSize; } set { m_fontSize = value; m_Dirty = true; } }
-
         public string text
         {
             get { return m_text; }
-            set { m_text = value ?? string.Empty; m_Dirty = true; }
+            set { m_text = value ?? string.Empty; }
         }
 
         public void SetText(string sourceText) { text = sourceText; }
@@ -30,7 +28,7 @@ namespace TMPro
         public float alpha
         {
             internal get { return m_Color.a; }
-            set { m_Color.a = value; m_Dirty = true; }
+            set { m_Color.a = value; }
         }
 
         /// <summary>The text without its rich-text tags, as it is shown.</summary>
@@ -48,14 +46,10 @@ namespace TMPro
             }
         }
 
-        /// <summary>Rebuilds the mesh at once (only on an active object unless told otherwise); preferredWidth is measured on read either way.</summary>
-        public void ForceMeshUpdate() { ForceMeshUpdate(false); }
+        /// <summary>Nothing is drawn, so there is no mesh to rebuild; preferredWidth is measured on read.</summary>
+        public void ForceMeshUpdate() { }
 
-        public void ForceMeshUpdate(bool ignoreActiveState)
-        {
-            if (ignoreActiveState || gameObject.activeInHierarchy)
-                m_Dirty = false;
-        }
+        public void ForceMeshUpdate(bool ignoreActiveState) { }
     }
 
     public class TextMeshProUGUI : TMP_Text

@@ -1,4 +1,4 @@
-// Stand-in for the engine's script attributes (UnityEngine and UnityEngine.Serialization): markers that keep their arguments.
+// Stand-in for the engine's script attributes (UnityEngine and UnityEngine.Serialization): markers; RequireComponent keeps its type for AddComponent.
 using System;
 
 namespace UnityEngine
@@ -6,8 +6,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        internal readonly string m_ItemName;
-        public ContextMenu(string itemName) { m_ItemName = itemName; }
+        public ContextMenu(string itemName) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -36,36 +35,31 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute
     {
-        internal readonly string m_Header;
-        public HeaderAttribute(string header) { m_Header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class MultilineAttribute : PropertyAttribute
     {
-        internal readonly int m_Lines;
-        public MultilineAttribute(int lines) { m_Lines = lines; }
+        public MultilineAttribute(int lines) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : PropertyAttribute
     {
-        internal readonly float m_Min, m_Max;
-        public RangeAttribute(float min, float max) { m_Min = min; m_Max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : PropertyAttribute
     {
-        internal readonly float m_Height;
-        public SpaceAttribute(float height) { m_Height = height; }
+        public SpaceAttribute(float height) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : PropertyAttribute
     {
-        internal readonly string m_Tooltip;
-        public TooltipAttribute(string tooltip) { m_Tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     /// <summary>AddComponent of the marked class first adds m_Type0 when missing.</summary>
@@ -85,7 +79,6 @@ namespace UnityEngine.Serialization
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class FormerlySerializedAsAttribute : Attribute
     {
-        internal readonly string m_OldName;
-        public FormerlySerializedAsAttribute(string oldName) { m_OldName = oldName; }
+        public FormerlySerializedAsAttribute(string oldName) { }
     }
 }

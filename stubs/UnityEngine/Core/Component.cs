@@ -12,11 +12,7 @@ namespace UnityEngine
 
         public Transform transform { get { return m_GameObject.m_Transform; } }
 
-        internal string tag { get { return m_GameObject.tag; } }
-
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-
-        internal Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 
@@ -30,8 +26,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type, false); }
-
-        internal Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
 
         public T GetComponentInParent<T>()
         {
@@ -71,6 +65,5 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        internal static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
     }
 }

@@ -14,8 +14,6 @@ namespace UnityEngine
         internal SceneData m_Scene;
         internal string m_Tag = "Untagged";
 
-        internal GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool placeInScene)
@@ -31,8 +29,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-
-        internal GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
 

@@ -102,7 +102,6 @@ namespace UnityEngine
     public class WWW
     {
         readonly string m_Text;
-        internal readonly int m_Frame;
 
         public WWW(string url)
         {
@@ -111,15 +110,11 @@ namespace UnityEngine
             {
                 m_Text = System.IO.File.ReadAllText(path);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.Message;
                 m_Text = string.Empty;
             }
-            m_Frame = Time.frameCount;
         }
-
-        internal string error;
 
         public string text { get { return m_Text; } }
     }

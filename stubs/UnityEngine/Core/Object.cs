@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        internal int GetInstanceID() { return m_InstanceID; }
-
         internal static bool IsAlive(Object o) { return !ReferenceEquals(o, null) && !o.m_Destroyed; }
 
         public static implicit operator bool(Object o) { return IsAlive(o); }

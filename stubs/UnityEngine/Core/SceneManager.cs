@@ -14,15 +14,12 @@ namespace UnityEngine.SceneManagement
     internal sealed class SceneData
     {
         internal readonly string m_Name;
-        internal readonly int m_Handle;
         internal readonly List<GameObject> m_Roots = new List<GameObject>();
         internal bool m_Loaded;
-        static int s_NextHandle = 1;
 
         internal SceneData(string name)
         {
             m_Name = name;
-            m_Handle = s_NextHandle++;
         }
     }
 
@@ -67,8 +64,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount { get { return s_Scenes.Count; } }
 
         public static Scene GetSceneAt(int index) { return new Scene(s_Scenes[index]); }
-
-        internal static Scene GetActiveScene() { return new Scene(s_ActiveScene); }
 
         public static bool SetActiveScene(Scene scene)
         {

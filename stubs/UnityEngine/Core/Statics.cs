@@ -74,7 +74,6 @@ namespace UnityEngine
     public static class Application
     {
         internal static bool s_QuitRequested;
-        internal static event Action Quitting;
         internal static string s_StreamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
         public static bool isPlaying { get { return true; } }
@@ -85,7 +84,6 @@ namespace UnityEngine
         public static void Quit()
         {
             s_QuitRequested = true;
-            Quitting?.Invoke();
         }
     }
 

@@ -22,12 +22,6 @@ namespace UnityEngine
             set { m_LocalRotation = Quaternion.Euler(value); }
         }
 
-        internal Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get { return m_Parent == null ? m_LocalPosition : m_Parent.localToWorldMatrix.MultiplyPoint(m_LocalPosition); }
@@ -47,7 +41,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        internal Vector3 right { get { return rotation * Vector3.right; } }
 
         public Matrix4x4 localToWorldMatrix
         {
@@ -62,8 +55,6 @@ namespace UnityEngine
 
         public Vector3 TransformVector(Vector3 v) { return localToWorldMatrix.MultiplyVector(v); }
         public Vector3 InverseTransformVector(Vector3 v) { return worldToLocalMatrix.MultiplyVector(v); }
-        internal Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint(p); }
-        internal Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint(p); }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
@@ -81,8 +72,6 @@ namespace UnityEngine
             get { return m_Parent; }
             set { SetParent(value, true); }
         }
-
-        internal void SetParent(Transform newParent) { SetParent(newParent, true); }
 
         internal void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -151,15 +140,6 @@ namespace UnityEngine
             siblings.Add(this);
         }
 
-        internal void SetAsFirstSibling()
-        {
-            List<Transform> siblings = Siblings();
-            siblings.Remove(this);
-            siblings.Insert(0, this);
-        }
-
-        internal int GetSiblingIndex() { return Siblings().IndexOf(this); }
-
         List<Transform> Siblings()
         {
             if (m_Parent != null)
@@ -183,14 +163,6 @@ namespace UnityEngine
         [SerializeField] internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-
-        internal Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-
-        internal Vector2 anchoredPosition
-        {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
 
         public Rect rect
         {

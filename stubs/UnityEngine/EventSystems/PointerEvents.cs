@@ -18,8 +18,6 @@ namespace UnityEngine.EventSystems
     /// <summary>Screen-pixel pointer state of one event.</summary>
     public class PointerEventData
     {
-        internal PointerEventData() { }
-
         internal PointerEventData(Vector2 position, Vector2 delta, Vector2 scrollDelta)
         {
             this.position = position;

@@ -21,8 +21,6 @@ namespace UnityEngine.Events
 
         internal readonly List<Call> m_Calls = new List<Call>();
 
-        internal int GetListenerCount() { return m_Calls.Count; }
-
         /// <summary>A call as scene data holds it: target object, method name and fixed arguments.</summary>
         internal void AddPersistentListener(Object target, string method, params object[] args)
         {

@@ -7,7 +7,6 @@ public struct Mathf
 {
     public const float Deg2Rad = MathF.PI / 180f;
     internal const float Rad2Deg = 180f / MathF.PI;
-    internal const float PI = MathF.PI;
 
     public static float Abs(float f) => MathF.Abs(f);
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
@@ -22,15 +21,4 @@ public struct Mathf
     public static int RoundToInt(float f) => (int)Math.Round(f);
     public static int Max(int a, int b) => a > b ? a : b;
     public static int Min(int a, int b) => a < b ? a : b;
-
-    internal static float Max(float a, float b) => a > b ? a : b;
-    internal static float Min(float a, float b) => a < b ? a : b;
-    internal static float Atan2(float y, float x) => MathF.Atan2(y, x);
-    internal static float Sqrt(float f) => MathF.Sqrt(f);
-    internal static float Round(float f) => (float)Math.Round(f);
-    internal static int FloorToInt(float f) => (int)Math.Floor(f);
-    internal static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
-    internal static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-    internal static bool Approximately(float a, float b) =>
-        MathF.Abs(b - a) < MathF.Max(1e-6f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), float.Epsilon * 8f);
 }

@@ -11,6 +11,4 @@ public struct Vector4
 
     public static Vector4 LerpUnclamped(Vector4 a, Vector4 b, float t) =>
         new Vector4(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
-
-    public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0f);
 }

@@ -56,7 +56,7 @@ public sealed class Animation : Behaviour, IEnumerable
     internal struct SampledState
     {
         internal string name;
-        internal float time, normalizedTime, weight;
+        internal float time, weight;
         internal bool enabled;
     }
 
@@ -110,7 +110,7 @@ public sealed class Animation : Behaviour, IEnumerable
     {
         sampled = states.Select(s => new SampledState
         {
-            name = s.name, time = s.time, normalizedTime = s.normalizedTime, weight = s.weight, enabled = s.enabled,
+            name = s.name, time = s.time, weight = s.weight, enabled = s.enabled,
         }).ToList();
         sampleCount++;
     }

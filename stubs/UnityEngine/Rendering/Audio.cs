@@ -44,7 +44,6 @@ public class AudioSource : Behaviour
     public float pitch { get { return m_Pitch; } internal set { m_Pitch = value; } }
     /// <summary>Playback position in the clip, in seconds.</summary>
     internal float time { get { return m_Time; } }
-    internal bool isPaused { get { return m_Playing && m_Paused; } }
 
     /// <summary>Starts the clip from the beginning; nothing happens without a clip or on a disabled source.</summary>
     public void Play()

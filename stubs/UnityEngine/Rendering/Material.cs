@@ -139,7 +139,6 @@ public sealed class MaterialPropertyBlock
 public class Shader : Object
 {
     static readonly Dictionary<string, float> s_GlobalFloats = new Dictionary<string, float>();
-    static readonly Dictionary<string, Shader> s_Found = new Dictionary<string, Shader>();
     /// <summary>Property names the shader declares (filled by the host or tests); HasProperty answers true for them.</summary>
     internal readonly List<string> m_Properties = new List<string>();
     internal int renderQueue = 2000;
@@ -149,7 +148,6 @@ public class Shader : Object
         Engine.ResetState += () =>
         {
             s_GlobalFloats.Clear();
-            s_Found.Clear();
         };
     }
 
@@ -157,14 +155,6 @@ public class Shader : Object
     {
         this.name = name;
         m_Properties.AddRange(properties);
-    }
-
-    /// <summary>The shader of that name, made on first request.</summary>
-    internal static Shader Find(string name)
-    {
-        if (!s_Found.TryGetValue(name, out Shader s) || s == null)
-            s_Found[name] = s = new Shader(name);
-        return s;
     }
 
     public static void SetGlobalFloat(string name, float value) { s_GlobalFloats[name] = value; }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Texture, Texture2D, RenderTexture and Sprite: nothing is drawn, sizes and the reads and uploads asked for are kept.
+// Stand-in for UnityEngine.Texture, Texture2D, RenderTexture and Sprite: nothing is drawn; a texture keeps its size.
 namespace UnityEngine;
 
 public class Texture : Object
@@ -11,24 +11,12 @@ public class Texture : Object
 public class Texture2D : Texture
 {
     static Texture2D s_Black;
-    internal readonly TextureFormat format;
-    internal readonly bool mipChain;
-    /// <summary>The screen rect last copied by ReadPixels and where it went in the texture.</summary>
-    internal Rect m_ReadRect;
-    internal Vector2 m_ReadDestination;
-    internal int m_ReadCount, m_ApplyCount;
 
     public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
     {
         m_Width = width;
         m_Height = height;
-        format = textureFormat;
-        this.mipChain = mipChain;
     }
-
-    internal int width { get { return m_Width; } }
-    internal int height { get { return m_Height; } }
-    internal bool applied { get { return m_ApplyCount > 0; } }
 
     /// <summary>A 4x4 black texture shared by every caller.</summary>
     public static Texture2D blackTexture
@@ -41,27 +29,19 @@ public class Texture2D : Texture
         }
     }
 
-    public void ReadPixels(Rect source, int destX, int destY)
-    {
-        m_ReadRect = source;
-        m_ReadDestination = new Vector2(destX, destY);
-        m_ReadCount++;
-    }
+    /// <summary>Nothing is drawn, so there are no pixels to copy.</summary>
+    public void ReadPixels(Rect source, int destX, int destY) { }
 
-    public void Apply() { m_ApplyCount++; }
+    /// <summary>Nothing is drawn, so there is nothing to upload.</summary>
+    public void Apply() { }
 }
 
 public class RenderTexture : Texture
 {
-    internal readonly int depth;
-    internal readonly RenderTextureFormat format;
-
     public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
     {
         m_Width = width;
         m_Height = height;
-        this.depth = depth;
-        this.format = format;
     }
 
     public int width { get { return m_Width; } }

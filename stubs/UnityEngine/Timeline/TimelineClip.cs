@@ -56,16 +56,12 @@ namespace UnityEngine.Timeline
     [AttributeUsage(AttributeTargets.Class)]
     public class TrackClipTypeAttribute : Attribute
     {
-        internal readonly Type m_Type;
-
-        public TrackClipTypeAttribute(Type clipClass) { m_Type = clipClass; }
+        public TrackClipTypeAttribute(Type clipClass) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TrackColorAttribute : Attribute
     {
-        internal readonly Color m_Color;
-
-        public TrackColorAttribute(float r, float g, float b) { m_Color = new Color(r, g, b, 1f); }
+        public TrackColorAttribute(float r, float g, float b) { }
     }
 }

@@ -62,16 +62,6 @@ namespace UnityEngine.Timeline
             return mixer;
         }
 
-        /// <summary>A clip of a new T right after the last clip, as long as the asset (5 seconds when it has no length).</summary>
-        internal TimelineClip CreateClip<T>() where T : PlayableAsset, new()
-        {
-            T asset = new T();
-            asset.name = typeof(T).Name;
-            double start = m_Clips.Count > 0 ? m_Clips[m_Clips.Count - 1].end : 0.0;
-            double length = asset.duration;
-            return AddClip(start, double.IsInfinity(length) || length <= 0.0 ? 5.0 : length, asset);
-        }
-
         internal TimelineClip AddClip(double start, double duration, PlayableAsset asset)
         {
             TimelineClip clip = new TimelineClip(this) { asset = asset, start = start, duration = duration, displayName = asset != null ? asset.name : string.Empty };

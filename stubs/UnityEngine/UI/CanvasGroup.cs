@@ -29,13 +29,5 @@ namespace UnityEngine
                         return false;
             return true;
         }
-
-        /// <summary>The alpha a graphic under t is drawn with: the product of the enabled groups' alphas above it.</summary>
-        internal static float GroupAlpha(Transform t)
-        {
-            float a = 1f;
-            GroupsAllow(t, g => { a *= g.m_Alpha; return true; });
-            return a;
-        }
     }
 }

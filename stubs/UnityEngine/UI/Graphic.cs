@@ -7,22 +7,15 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] internal Color m_Color = Color.white;
-        /// <summary>Set when the graphic changed since its mesh was last rebuilt.</summary>
-        internal bool m_Dirty = true;
-        /// <summary>How many times SetAllDirty was called.</summary>
-        internal int m_SetAllDirtyCount;
 
         public Color color
         {
             internal get { return m_Color; }
-            set { m_Color = value; m_Dirty = true; }
+            set { m_Color = value; }
         }
 
-        public void SetAllDirty()
-        {
-            m_SetAllDirtyCount++;
-            m_Dirty = true;
-        }
+        /// <summary>Nothing is drawn, so there is no mesh to rebuild.</summary>
+        public void SetAllDirty() { }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -37,14 +30,14 @@ namespace UnityEngine.UI
         public Sprite sprite
         {
             internal get { return m_Sprite; }
-            set { m_Sprite = value; m_Dirty = true; }
+            set { m_Sprite = value; }
         }
 
         /// <summary>Clamped to [0, 1].</summary>
         public float fillAmount
         {
             internal get { return m_FillAmount; }
-            set { m_FillAmount = Mathf.Clamp01(value); m_Dirty = true; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
         }
     }
 
@@ -55,7 +48,7 @@ namespace UnityEngine.UI
         public Texture texture
         {
             internal get { return m_Texture; }
-            set { m_Texture = value; m_Dirty = true; }
+            set { m_Texture = value; }
         }
     }
 
@@ -67,7 +60,7 @@ namespace UnityEngine.UI
         public string text
         {
             get { return m_Text; }
-            set { m_Text = value ?? string.Empty; m_Dirty = true; }
+            set { m_Text = value ?? string.Empty; }
         }
     }
 }
