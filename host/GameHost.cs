@@ -227,7 +227,7 @@ public class GameHost
         {
             if (!b.IsInteractable())
                 continue;
-            if (Same(b.name, text) || b.GetComponentsInChildren<TMP_Text>().Any(t => Same(Plain(t.text), text))
+            if (Same(b.name, text) || b.GetComponentsInChildren<TMP_Text>().Any(t => Same(t.parsedText, text))
                 || b.GetComponentsInChildren<Text>().Any(t => Same(t.text, text)))
                 found = b;
         }
@@ -326,7 +326,7 @@ public class GameHost
         string pending = null;
         foreach (TMP_Text t in texts)
         {
-            string text = Plain(t.text).Trim('\n');
+            string text = t.parsedText.Trim('\n');
             if (text.Length == 0 || !Visible(t))
                 continue;
             if (t.name == "Label" && t.GetComponentInParent<Button>() != null)
@@ -351,12 +351,6 @@ public class GameHost
     {
         TMP_Text title = window.GetComponentsInChildren<TMP_Text>().FirstOrDefault(t => t.name == "WindowTitle");
         return title != null && title.text.Length > 0 ? title.text : window.name.Replace("(Clone)", string.Empty);
-    }
-
-    /// <summary>Text without rich-text tags.</summary>
-    public static string Plain(string text)
-    {
-        return System.Text.RegularExpressions.Regex.Replace(text ?? string.Empty, "<[^>]*>", string.Empty);
     }
 
     void PrintChanges()
@@ -385,7 +379,7 @@ public class GameHost
         foreach (TMP_Text text in Watched())
         {
             // A revealing text is printed once it has stood still for a frame, so it shows whole lines.
-            string now = Visible(text) ? Plain(text.text) : string.Empty;
+            string now = Visible(text) ? text.parsedText : string.Empty;
             bool revealing = text.GetComponent<TextReveal>() != null;
             if (revealing && (!m_Seen.TryGetValue(text, out string seen) || seen != now))
             {
