@@ -9,7 +9,7 @@ public class WorldBounds : MonoBehaviour
     /// Full extent on each axis. The box has to be tall enough to hold the camera's height too.
     /// </summary>
     [SerializeField]
-    private Vector3 m_Size = Vector3.zero;
+    private Vector3 m_Size;
 
     /// <summary>
     /// True when the point is inside the box or on its faces.
