@@ -1,5 +1,5 @@
 /// <summary>
-/// Marks every GenericAssigner<T, U>, whatever its type arguments.
+/// Marks every GenericAssigner{T, U}, whatever its type arguments.
 /// </summary>
 public interface IGenericAssigner
 {
