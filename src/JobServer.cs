@@ -46,11 +46,14 @@ public class JobServer : MonoBehaviour
 	bool m_DisplayRegistered;
 
 	/// <summary>
-	/// The list is created before anything else runs, so AddJob never starts on a null list.
+	/// The list is created here unless AddJob made it first, so jobs added by an earlier Awake stay.
 	/// </summary>
 	void Awake( )
 	{
-		ClearServer( );
+		if( registeredJobs == null )
+		{
+			ClearServer( );
+		}
 		GenerateOperatorAmount( );
 		StartCoroutine( AdjustOperators( ) );
 	}

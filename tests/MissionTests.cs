@@ -33,6 +33,14 @@ public class MissionTests
         string before = online.text;
         play.Wait(30f);
         Assert.NotEqual(before, online.text);
+
+        // A generator that wakes before its server keeps the jobs it added there.
+        JobServer server = World.Asleep("LateServer").AddComponent<JobServer>();
+        Transform holder = World.Asleep("Holder").transform;
+        SceneKit.Set(Object.Instantiate(Object.FindObjectOfType<JobGenerator>(), holder), "m_JobServer", server);
+        World.Wake(holder.gameObject);
+        World.Wake(server.gameObject);
+        Assert.Equal(13, server.GetDetailsFromIndexOnwards(0).Count);
     }
 
     [Fact]
