@@ -115,8 +115,8 @@ public class IntroConsoleReveal : MonoBehaviour
 
     void Reveal()
     {
-        // Raised straight away, with no listener check, when the last line is done.
-        OnConsoleRevealCompleted();
+        // Raised when the last line is done, if anything listens.
+        OnConsoleRevealCompleted?.Invoke();
     }
 
     void playAudio()

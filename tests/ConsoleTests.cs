@@ -20,6 +20,12 @@ public class ConsoleTests
             at = next;
         }
         Assert.Equal(1f, UnityEngine.Object.FindObjectOfType<OS>().GetComponent<UnityEngine.CanvasGroup>().alpha);
+
+        // The log's reveal ends without an error once boot no longer listens to it (Wait checks).
+        IntroConsoleReveal reveal = SceneKit.Get<IntroConsoleReveal>(play.Terminal.Boot, "LogText");
+        reveal.gameObject.SetActive(true);
+        reveal.beginReveal();
+        play.Wait(1f);
     }
 
     [Fact]
