@@ -127,6 +127,10 @@ public class cmdAccess : CommandProcess
                     HandleDeviceType(connectionDevice);
                 }
             }
+            else
+            {
+                HandleDeviceType(connectionDevice);
+            }
         }
         else
         {

@@ -73,6 +73,8 @@ public class MissionTests
         Assert.Contains("Currently connected to RECEPTION-PC. Please LEAVE", play.Type("access Cam1"));
         play.Type("leave", "!wait 1");
 
+        // A camera whose security has no protection opens as an unguarded one does.
+        Object.FindObjectsOfType<AccessPoint>().Single(p => p.ObjectName == "Cam1").gameObject.AddComponent<SecurityBase>();
         play.Type("access Cam1", "!wait 1");
         Assert.NotNull(Opened(play, "Cam1").WindowContent.GetComponent<SecurityCamWindow>());
         int windows = play.Terminal.WindowManager.OpenWindows.Count;
