@@ -90,8 +90,10 @@ public class OS_FileSystem : MonoBehaviour {
     }
 
     public OS_Folder MoveIntoFolder (string folderName) {
-        // CurrentFolder takes whatever GetFolder returns, with no check on the result.
-        CurrentFolder = CurrentFolder.GetFolder (folderName);
+        // A name not in the current folder leaves the current folder as it is.
+        if (CurrentFolder.ContainsFolder (folderName)) {
+            CurrentFolder = CurrentFolder.GetFolder (folderName);
+        }
 
         return CurrentFolder;
     }

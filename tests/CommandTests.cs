@@ -85,6 +85,7 @@ public class CommandTests
         Assert.Contains("RECEPTION-PC\\programs\\mailbox>cat invoice\nSubject: Invoice 2291",
             play.Type("cd ..", "cd programs", "cd mailbox", "cat invoice"));
         Assert.Contains("RECEPTION-PC>cd nothing\nnothing couldn't be found", play.Type("cd..", "cd..", "cd nothing"));
+        Assert.Same(files.RootFolder, files.MoveIntoFolder("nothing"));
 
         Assert.Contains("rota copied to your local machine", play.Type("cd documents", "cp rota"));
         Assert.True(play.Terminal.LocalFiles.ContainsFile("rota"));
