@@ -54,10 +54,10 @@ public class OS_FileSystem : MonoBehaviour {
     public void GenerateDefaultFileSystem () {
         createRoot ();
 
-        // Only Terminal gets base folders. The root is then renamed after the ClientPC on this
+        // Only Windows gets base folders. The root is then renamed after the ClientPC on this
         // same GameObject, which must be present.
         switch (CurrentOS) {
-            case OS_Type.Terminal:
+            case OS_Type.Windows:
                 RootFolder.CreateBaseFolder (CurrentOS);
                 RootFolder.FolderName = GetComponent<ClientPC>().ObjectName;
                 RootFolder.ListStructure(0);

@@ -97,6 +97,10 @@ public class CommandTests
         Assert.True(SceneKit.Get<bool>(sandbox.Observer, "m_FileDeleted"));
         Assert.Contains("rota couldn't be found", play.Type("rm rota"));
         Assert.Contains("nothing couldn't be found", play.Type("cp nothing"));
+
+        // The default file system gives a Windows PC its base folders.
+        files.GenerateDefaultFileSystem();
+        Assert.Equal(new[] { "documents", "programs", "system" }, files.ListFolderContents());
     }
 
     [Fact]
