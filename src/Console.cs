@@ -606,7 +606,7 @@ public class Console : MonoBehaviour
 
     private void updateHistoryLine(int lineNo, string newText)
     {
-        if(lineNo < textHistory.Count )
+        if(lineNo >= 0 && lineNo < textHistory.Count )
         {
             textHistory[lineNo] = newText;
             updateConsole();

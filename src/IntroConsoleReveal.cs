@@ -60,8 +60,8 @@ public class IntroConsoleReveal : MonoBehaviour
         StopCoroutine("revealAnimation");
         displayString = _displayString;
 
-        // Text components are fetched again only when the uGUI one is missing but TMP is present.
-        if (displayText == null && displayText_UI != null)
+        // Text components are fetched when neither is found yet, so this works before Awake.
+        if (displayText == null && displayText_UI == null)
         {
             setTextComponent();
         }

@@ -87,13 +87,12 @@ public class JobServer : MonoBehaviour
 		else
 		{
 			JobDetails _initialDetails = registeredJobs[ index ];
-			// The entry after the index is read, so an insert index must be no higher than Count -
-			// 2.
-			JobDetails _nextDetails = registeredJobs[ index + 1 ];
+			// The newer entry above the index is read, so an insert index must be at least 1.
+			JobDetails _nextDetails = registeredJobs[ index - 1 ];
 
 			//Timespan between the next two entries is used to generate new entry
 			DateTime difference = _initialDetails.m_SavedTime;
-			TimeSpan span = difference.Subtract( _nextDetails.m_SavedTime );
+			TimeSpan span = _nextDetails.m_SavedTime.Subtract( difference );
 			// Minutes is only the minutes part of the span (at most 59), not TotalMinutes.
 			int minute = span.Minutes;
 			

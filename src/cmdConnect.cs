@@ -122,6 +122,7 @@ public class cmdConnect : CommandProcess
             else
             {
                 consoleRef.connectedNetwork = null;
+                consoleRef.connectedAccessPoints.Clear();
                 addOutput("Password incorrect");
             }
 
