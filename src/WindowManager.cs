@@ -16,13 +16,14 @@ public class WindowManager : MonoBehaviour
 
     public Window OpenSelectedApp(TaskbarApp AppRef)
     {
-        // With no open window, a new one is made from the prefab, but null is still returned and
-        // the new window is not added to OpenWindows.
+        // With no open window, a new one is made from the prefab, added to OpenWindows and
+        // returned.
         Window _window = suggestedWindow(AppRef, OpenWindows);
         if (_window == null)
         {
             Window _instantiatePrefab = suggestedWindow(AppRef, WindowPrefabs);
-            Instantiate(_instantiatePrefab, transform);
+            _window = Instantiate(_instantiatePrefab, transform);
+            AddWindow(_window);
         }
         else
         {
