@@ -45,9 +45,9 @@ public class CameraServer : SubNetwork
         for (int a = 0; a < num; a++)
         {
             Transform child = transform.GetChild(a);
-            // Adds all the children again in hierarchy order, so each camera appears twice in
-            // availableCameras.
-            availableCameras.Add(child.GetComponent<SecurityCamera>());
+            // PopulateCameras has listed each camera already, so only a missing one is added.
+            if (!availableCameras.Contains(child.GetComponent<SecurityCamera>()))
+                availableCameras.Add(child.GetComponent<SecurityCamera>());
         }
     }
 }
