@@ -49,18 +49,18 @@ public class Drone : AccessPoint
     
     public void SetForwardSpeed(float _speed)
     {
-        // Splits the signed speed into two channels. The backward value keeps its negative sign,
-        // for example -0.5 gives forward 0 and backward -0.5.
+        // Splits the signed speed into two positive channels, for example -0.5 gives forward 0 and
+        // backward 0.5.
         float absForward = _speed > 0f ? _speed : 0f;
-        float absBack = _speed < 0f ? _speed : 0f;
+        float absBack = _speed < 0f ? -_speed : 0f;
 
         m_DroneMovement.customFeed_forward = absForward;
         m_DroneMovement.customFeed_backward = absBack;
     }
     public void SetVerticalSpeed(float _normalisedHeight)
     {
-        // Maps the 0 to 1 input to 0 to 2, so the dead zone covers inputs below 0.15 only. Any
-        // input from 0.15 upward climbs, and no input in this range goes down.
+        // The window's slider sends -0.5 to 0.5 (its middle is 0), mapped here to -1 to 1: within
+        // 0.15 of the middle is a dead zone, above it climbs and below it goes down.
         float actualHeight = _normalisedHeight * 2f;
 
         // Halving makes the upward feed equal to the normalised input, for example 0.4 gives 0.8
@@ -105,5 +105,11 @@ public class Drone : AccessPoint
     {
         // Turns rendering off when nobody is watching, to save the cost of drawing the view.
         DroneCamera.enabled = BeingViewed;
+    }
+
+    void OnDestroy()
+    {
+        // A render texture made in script is not freed with the drone.
+        Destroy(_camTexture);
     }
 }
