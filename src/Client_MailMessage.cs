@@ -11,7 +11,7 @@ public class Client_MailMessage : OS_File
 
     public string GetMailContents()
     {
-        string mailContents = string.Format("Subject: {0} \nSender: {1} \nReceiver: {2} \nSubject: {3} \nAttachments: {4}", m_Subject, m_Sender, m_Receiver, FileContents, m_Attachment);
+        string mailContents = string.Format("Subject: {0} \nSender: {1} \nReceiver: {2} \nMessage: {3} \nAttachments: {4}", m_Subject, m_Sender, m_Receiver, FileContents, m_Attachment);
         // Turns literal backslash-n sequences from stored text into real line breaks.
         mailContents = mailContents.Replace(@"\n", "\n");
 
