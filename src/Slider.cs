@@ -54,7 +54,7 @@ public class Slider : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
                 break;
         }
 
-        this.GetPercentage();
+        this.slidePercentage = this.GetPercentage();
 
         // Disabled sliding, by default
         this.isSliding = false;
