@@ -14,10 +14,10 @@ public class VoicemailBlock : MonoBehaviour
         CallerID.SetText(_data.CallerID);
         DateID.SetText(_data.DateID);
 
-        // Rounded and padded to two digits: 7.6 gives "0:08"; 75 gives "0:75", with no carry into
-        // minutes.
-        string _time = Mathf.RoundToInt(_data.VoicemailLength).ToString("D2");
-        VoicemailLength.SetText(string.Format("0:{0}", _time));
+        // Rounded to whole seconds, shown as minutes and two-digit seconds: 7.6 gives "0:08"; 75
+        // gives "1:15".
+        int _time = Mathf.RoundToInt(_data.VoicemailLength);
+        VoicemailLength.SetText(string.Format("{0}:{1:D2}", _time / 60, _time % 60));
     }
 
     public void SelectVoicemail()
