@@ -74,6 +74,12 @@ public class WindowTests
         Assert.Equal(new[] { false, true }, manager.OpenWindows.Select(w => w.GetComponent<WindowScaler>().isOpen));
         play.Wait(0.8f);
         Assert.Empty(manager.OpenWindows);
+
+        // An app opened by the manager is made once, listed and returned.
+        manager.WindowPrefabs.Add(play.Terminal.WindowPrefab("JobBoard"));
+        TaskbarApp app = new TaskbarApp { AppUID = DesktopAppName.JobBoard };
+        Assert.Same(manager.OpenSelectedApp(app), manager.OpenSelectedApp(app));
+        Assert.Single(manager.OpenWindows);
     }
 
     [Fact]
@@ -154,6 +160,7 @@ public class WindowTests
         SecurityCamera cam = (SecurityCamera)window.LinkedAccessPoint;
         Assert.Same(cam._camTexture, window.WindowContent.GetComponent<SecurityCamWindow>().CameraFeed.texture);
         Assert.True(cam.CameraRef.enabled);
+        Assert.Equal(new[] { "Cam1", "Cam2" }, cam.GetComponentInParent<CameraServer>().availableCameras.Select(c => c.ObjectName));
 
         play.Type("!drag CamStick 100 0 1");
         Assert.InRange(cam.CamParentT.localEulerAngles.y, 18f, 23f);
@@ -170,6 +177,8 @@ public class WindowTests
         DroneMovement move = drone.GetComponent<DroneMovement>();
         Assert.Same(drone._camTexture, Opened(play, "DRONE VIEWER {DRONE1}").WindowContent.GetComponent<DroneCamWindow>().CameraFeed.texture);
         Vector3 start = drone.transform.position;
+        drone.SetForwardSpeed(-0.5f);
+        Assert.Equal(0.5f, move.customFeed_backward);
 
         // The stick pushed up flies forward at 5 units a second while held, then stops.
         play.Type("!drag DroneStick 0 100 1");
@@ -390,7 +399,7 @@ public class WindowTests
 
     [Theory]
     [InlineData(7.6f, "0:08", "0:7.6")]
-    [InlineData(75f, "0:75", "0:75")]
+    [InlineData(75f, "1:15", "0:75")]
     public void VoicemailLengthText(float length, string listed, string playing)
     {
         Play play = Play.Mission();
