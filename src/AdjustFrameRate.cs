@@ -10,6 +10,8 @@ public class AdjustFrameRate : MonoBehaviour {
 
 	public int framerate = 60;
 
+	float lastFrameTime;
+
 	// Use this for initialization
 	void Start ()
 	{
@@ -23,7 +25,8 @@ public class AdjustFrameRate : MonoBehaviour {
 
 	void Update ()
 	{
-		// Blocks the main thread for one frame period each Update, e.g. 16 ms at 60.
-		Thread.Sleep((int)(1f / framerate * 1000));
+		// Blocks the main thread for the rest of one frame period since the last Update, e.g. up to 16 ms at 60.
+		Thread.Sleep(Mathf.Max(0, (int)((1f / framerate - (Time.realtimeSinceStartup - lastFrameTime)) * 1000)));
+		lastFrameTime = Time.realtimeSinceStartup;
 	}
 }

@@ -370,9 +370,12 @@ public class UtilityTests : IDisposable
         Assert.True(objs[0].activeSelf);
 
         SceneKit.Add<SetTargetFrameRate>(SceneKit.Obj("Rate"), "framerate", 500);
-        AdjustFrameRate adjust = SceneKit.Add<AdjustFrameRate>(SceneKit.Obj("Adjust"), "framerate", 400);
-        World.Step();
-        Assert.Equal(400, Application.targetFrameRate);
+        AdjustFrameRate adjust = SceneKit.Add<AdjustFrameRate>(SceneKit.Obj("Adjust"), "framerate", 20);
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        World.Step(10, 0.05f);
+        // Frames already a period long get no extra sleep (10 full periods would be 500 ms).
+        Assert.True(clock.ElapsedMilliseconds < 250, clock.ElapsedMilliseconds + " ms");
+        Assert.Equal(20, Application.targetFrameRate);
         Object.Destroy(adjust.gameObject);
         World.Step();
         Assert.Equal(-1, Application.targetFrameRate);

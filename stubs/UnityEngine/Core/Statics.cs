@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public static float deltaTime { get { return s_DeltaTime; } }
         public static float time { get { return s_Time; } }
-        internal static float realtimeSinceStartup { get { return s_Realtime; } }
+        public static float realtimeSinceStartup { get { return s_Realtime; } }
         internal static int frameCount { get { return s_FrameCount; } }
 
         internal static void Advance(float dt)
