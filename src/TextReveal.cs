@@ -30,7 +30,7 @@ public class TextReveal : MonoBehaviour
     [SerializeField] private float timePerCharacter = 0.02f;
 
     /// <summary>
-    /// Only the TextMeshPro component is cleared in Awake, so it shows nothing before a reveal.
+    /// Whichever text component is present is cleared in Awake, so it shows nothing before a reveal.
     /// </summary>
     [SerializeField] private bool m_AutoClear = false;
 
@@ -50,7 +50,7 @@ public class TextReveal : MonoBehaviour
 
         if (m_AutoClear)
         {
-            displayText_UI.SetText(string.Empty);
+            setDisplayText(string.Empty);
         }
     }
 

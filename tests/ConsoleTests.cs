@@ -20,6 +20,14 @@ public class ConsoleTests
             at = next;
         }
         Assert.Equal(1f, UnityEngine.Object.FindObjectOfType<OS>().GetComponent<UnityEngine.CanvasGroup>().alpha);
+
+        // The call's reveal clears a legacy Text alone as well.
+        UnityEngine.GameObject legacy = World.Asleep("LegacyCallText");
+        legacy.AddComponent<UnityEngine.UI.Text>().text = "old";
+        SceneKit.Add<TextReveal>(legacy, "m_AutoClear", true);
+        World.Wake(legacy);
+        Assert.Equal("", legacy.GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Empty(UnityEngine.Engine.s_Exceptions);
     }
 
     [Fact]
