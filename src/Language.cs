@@ -92,7 +92,7 @@ public class Language : MonoBehaviour
         if (RequiresWWWLoad(filePath))
         {
             // Load from www
-            Language lC = new GameObject("Language").AddComponent<Language>();
+            Language lC = languageComponent = new GameObject("Language").AddComponent<Language>();
             // Keeps the loader alive across scene loads until its coroutine finishes and destroys
             // it.
             DontDestroyOnLoad(lC.gameObject);
@@ -151,11 +151,11 @@ public class Language : MonoBehaviour
     public static string GetDictionaryValue(string key)
     {
         // Ensure correct language is loaded
-        if (m_strings == null || m_strings.Count == 0)
+        if ((m_strings == null || m_strings.Count == 0) && !languageComponent)
         {
-            // Loads the language on first use. After an asynchronous load starts, the lookup falls
-            // through to the raw key.
-            ChangeLanguage(DEFAULT_LANGUAGE);
+            // Loads the current language on first use, unless a load is under way. Until an
+            // asynchronous load finishes, the lookup falls through to the raw key.
+            ChangeLanguage(currentLanguageCode);
         }
 
         // Prepare string

@@ -22,8 +22,7 @@ public class LanguageSwapper : Singleton<LanguageSwapper>
 
     public void ChangeLanguage(string code)
     {
-        // The chosen code becomes the default, which GetDictionaryValue reloads when the table is
-        // empty.
+        // The chosen code becomes the default as well as the current language.
         defaultLanguage = code;
         Language.DEFAULT_LANGUAGE = defaultLanguage;
         Language.ChangeLanguage(Language.DEFAULT_LANGUAGE);

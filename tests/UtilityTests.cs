@@ -56,6 +56,18 @@ public class UtilityTests : IDisposable
         Assert.False(labels[1].gameObject.activeSelf);
         Assert.Equal("kept", labels[2].label.text);
         Assert.Equal("<b>Bonjour</b> le monde", Language.GetDictionaryValue("HELLO WORLD"));
+
+        // Loaded through a URL: a lookup before the load is done keeps the chosen language and starts no other load.
+        World.Fresh();
+        string plain = Application.s_StreamingAssetsPath;
+        Application.s_StreamingAssetsPath = "file://" + plain;
+        Language.ChangeLanguage("fr");
+        string early = Language.GetDictionaryValue("hello world");
+        int loaders = Object.FindObjectsOfType<Language>().Length;
+        World.Step(2);
+        Application.s_StreamingAssetsPath = plain;
+        Assert.Equal(("hello world", 1, "fr"), (early, loaders, Language.currentLanguageCode));
+        Assert.Equal("<b>Bonjour</b> le monde", Language.GetDictionaryValue("hello world"));
     }
 
     [Fact]
