@@ -33,9 +33,8 @@ public class UpdateLabelOnLanguageChange : MonoBehaviour
     
     public void PopulateLabel()
     {
-        // This checks the label's current text, not content, so a label that starts empty is
-        // hidden and never gets translated.
-        if (string.IsNullOrEmpty(label.text))
+        // Hidden only when it has neither text of its own nor a key to translate.
+        if (string.IsNullOrEmpty(label.text) && string.IsNullOrEmpty(content))
         {
             EnableLabel(label, false);
             return;

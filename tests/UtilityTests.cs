@@ -40,14 +40,16 @@ public class UtilityTests : IDisposable
             Asleep<UpdateLabelOnLanguageChange>("Title", "content", "hello world"),
             Asleep<UpdateLabelOnLanguageChange>("NoKey"),
             Asleep<UpdateLabelOnLanguageChange>("Blank", "content", "blank"),
+            Asleep<UpdateLabelOnLanguageChange>("Empty", "content", "hello world"),
         };
-        string[] start = { "title", "", "kept" };
-        for (int i = 0; i < 3; i++)
+        string[] start = { "title", "", "kept", "" };
+        for (int i = 0; i < 4; i++)
         {
             labels[i].gameObject.AddComponent<TextMeshProUGUI>().text = start[i];
             World.Wake(labels[i].gameObject);
         }
         Assert.Equal("<b>Hello</b> world", labels[0].label.text);
+        Assert.Equal("<b>Hello</b> world", labels[3].label.text);
 
         new GameObject("Swapper").AddComponent<LanguageSwapper>();
         LanguageSwapper.Instance.ChangeLanguage("fr");
