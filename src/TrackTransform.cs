@@ -222,7 +222,17 @@ public class TrackTransform : MonoBehaviour
             // Track scale
             if ((properties & TransformProps.Scale) != 0)
             {
-                tracked.localScale = tracker.localScale;
+                Vector3 trackedScale = Vector3.Scale(tracker.localScale, scaleMultiplier);
+
+                // Use lag setting (or not)
+                if (scaleLag == 0)
+                {
+                    tracked.localScale = trackedScale;
+                }
+                else
+                {
+                    tracked.localScale = Damp(tracked.localScale, trackedScale, scaleLag, Time.deltaTime * 0.5f);
+                }
             }
 
             

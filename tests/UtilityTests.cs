@@ -277,6 +277,10 @@ public class UtilityTests : IDisposable
         Assert.Same(target, parented.transform.parent);
         Near(V(5, 1, 0), led.position);
         Near(V(5, 0, 0), leader.transform.position);
+
+        TrackTransform lagged = Tracker(target, "properties", TrackTransform.TransformProps.Scale, "scaleMultiplier", V(1, 2, 0.5f), "scaleLag", 0.5f);
+        World.Run(1f);
+        Near(V(1.5f, 2.5f, 1f), lagged.transform.localScale);
     }
 
     [Fact]
