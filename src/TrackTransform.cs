@@ -246,21 +246,21 @@ public class TrackTransform : MonoBehaviour
         // Record current local position
         if (target)
         {
+            Transform tracker = reverseTargetRelationship ? transform : target;
+            Transform tracked = reverseTargetRelationship ? target : transform;
             if (positionOffsetSpace == OffsetSpace.World)
             {
-                Transform tracker = reverseTargetRelationship ? transform : target;
-                Transform tracked = reverseTargetRelationship ? target : transform;
                 // Measured as tracked minus tracker, matching UpdateTracking, which adds the
                 // offset to tracker.position.
                 positionOffset = tracked.position - tracker.position;
             }
             else if (positionOffsetSpace == OffsetSpace.Target)
             {
-                positionOffset = target.InverseTransformVector(transform.position - target.position);
+                positionOffset = target.InverseTransformVector(tracked.position - tracker.position);
             }
             else if (positionOffsetSpace == OffsetSpace.This)
             {
-                positionOffset = transform.InverseTransformVector(target.position - transform.position);
+                positionOffset = transform.InverseTransformVector(tracked.position - tracker.position);
             }
         }
     }

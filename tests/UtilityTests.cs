@@ -234,6 +234,17 @@ public class UtilityTests : IDisposable
         t.transform.localScale = Vector3.one * 3f;
         World.Step();
         Near(V(x, y, z), t.transform.position);
+
+        // The context menu's offset keeps both where they stand, either way round.
+        foreach (bool reverse in new[] { false, true })
+        {
+            t.reverseTargetRelationship = reverse;
+            t.transform.position = V(2, 7, -1);
+            typeof(TrackTransform).GetMethod("SetPositionOffsetToCurrent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(t, null);
+            World.Step();
+            Near(V(2, 7, -1), t.transform.position);
+            Near(V(1, 2, 3), target.position);
+        }
     }
 
     [Fact]
