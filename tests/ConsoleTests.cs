@@ -26,6 +26,14 @@ public class ConsoleTests
         reveal.gameObject.SetActive(true);
         reveal.beginReveal();
         play.Wait(1f);
+
+        // The call's reveal clears a legacy Text alone as well.
+        UnityEngine.GameObject legacy = World.Asleep("LegacyCallText");
+        legacy.AddComponent<UnityEngine.UI.Text>().text = "old";
+        SceneKit.Add<TextReveal>(legacy, "m_AutoClear", true);
+        World.Wake(legacy);
+        Assert.Equal("", legacy.GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Empty(UnityEngine.Engine.s_Exceptions);
     }
 
     [Fact]

@@ -40,14 +40,16 @@ public class UtilityTests : IDisposable
             Asleep<UpdateLabelOnLanguageChange>("Title", "content", "hello world"),
             Asleep<UpdateLabelOnLanguageChange>("NoKey"),
             Asleep<UpdateLabelOnLanguageChange>("Blank", "content", "blank"),
+            Asleep<UpdateLabelOnLanguageChange>("Empty", "content", "hello world"),
         };
-        string[] start = { "title", "", "kept" };
-        for (int i = 0; i < 3; i++)
+        string[] start = { "title", "", "kept", "" };
+        for (int i = 0; i < 4; i++)
         {
             labels[i].gameObject.AddComponent<TextMeshProUGUI>().text = start[i];
             World.Wake(labels[i].gameObject);
         }
         Assert.Equal("<b>Hello</b> world", labels[0].label.text);
+        Assert.Equal("<b>Hello</b> world", labels[3].label.text);
 
         new GameObject("Swapper").AddComponent<LanguageSwapper>();
         LanguageSwapper.Instance.ChangeLanguage("fr");
@@ -56,6 +58,18 @@ public class UtilityTests : IDisposable
         Assert.False(labels[1].gameObject.activeSelf);
         Assert.Equal("kept", labels[2].label.text);
         Assert.Equal("<b>Bonjour</b> le monde", Language.GetDictionaryValue("HELLO WORLD"));
+
+        // Loaded through a URL: a lookup before the load is done keeps the chosen language and starts no other load.
+        World.Fresh();
+        string plain = Application.s_StreamingAssetsPath;
+        Application.s_StreamingAssetsPath = "file://" + plain;
+        Language.ChangeLanguage("fr");
+        string early = Language.GetDictionaryValue("hello world");
+        int loaders = Object.FindObjectsOfType<Language>().Length;
+        World.Step(2);
+        Application.s_StreamingAssetsPath = plain;
+        Assert.Equal(("hello world", 1, "fr"), (early, loaders, Language.currentLanguageCode));
+        Assert.Equal("<b>Bonjour</b> le monde", Language.GetDictionaryValue("hello world"));
     }
 
     [Fact]
@@ -220,6 +234,17 @@ public class UtilityTests : IDisposable
         t.transform.localScale = Vector3.one * 3f;
         World.Step();
         Near(V(x, y, z), t.transform.position);
+
+        // The context menu's offset keeps both where they stand, either way round.
+        foreach (bool reverse in new[] { false, true })
+        {
+            t.reverseTargetRelationship = reverse;
+            t.transform.position = V(2, 7, -1);
+            typeof(TrackTransform).GetMethod("SetPositionOffsetToCurrent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(t, null);
+            World.Step();
+            Near(V(2, 7, -1), t.transform.position);
+            Near(V(1, 2, 3), target.position);
+        }
     }
 
     [Fact]
@@ -263,6 +288,10 @@ public class UtilityTests : IDisposable
         Assert.Same(target, parented.transform.parent);
         Near(V(5, 1, 0), led.position);
         Near(V(5, 0, 0), leader.transform.position);
+
+        TrackTransform lagged = Tracker(target, "properties", TrackTransform.TransformProps.Scale, "scaleMultiplier", V(1, 2, 0.5f), "scaleLag", 0.5f);
+        World.Run(1f);
+        Near(V(1.5f, 2.5f, 1f), lagged.transform.localScale);
     }
 
     [Fact]
@@ -370,9 +399,12 @@ public class UtilityTests : IDisposable
         Assert.True(objs[0].activeSelf);
 
         SceneKit.Add<SetTargetFrameRate>(SceneKit.Obj("Rate"), "framerate", 500);
-        AdjustFrameRate adjust = SceneKit.Add<AdjustFrameRate>(SceneKit.Obj("Adjust"), "framerate", 400);
-        World.Step();
-        Assert.Equal(400, Application.targetFrameRate);
+        AdjustFrameRate adjust = SceneKit.Add<AdjustFrameRate>(SceneKit.Obj("Adjust"), "framerate", 20);
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        World.Step(10, 0.05f);
+        // Frames already a period long get no extra sleep (10 full periods would be 500 ms).
+        Assert.True(clock.ElapsedMilliseconds < 250, clock.ElapsedMilliseconds + " ms");
+        Assert.Equal(20, Application.targetFrameRate);
         Object.Destroy(adjust.gameObject);
         World.Step();
         Assert.Equal(-1, Application.targetFrameRate);
