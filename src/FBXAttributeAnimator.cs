@@ -74,7 +74,8 @@ public class FBXAttributeAnimator : MaterialModifier {
 	{
 		if (material && animateRealAsset)
 		{
-			// only colours and floats are put back; texture offsets keep their last values.
+			// only colours and floats are put back; texture offsets and the texture pick keep their
+			// last values.
 			RestoreOriginalValues ();
 			//reset values:
 			if(material){
@@ -133,6 +134,7 @@ public class FBXAttributeAnimator : MaterialModifier {
 			UpdateColors ();
 			UpdateFloats ();
 			UpdateVectors ();
+			UpdateTextures ();
 		}
 	}
 

@@ -256,8 +256,12 @@ public class RenderingTests
         a.color0 = new Color(0f, 1f, 0f, 1f);
         a.float0 = 0.9f;
         a.vector0 = new Vector4(0f, 0f, 0.75f, 0f);
+        a.textureProperties = 1;
+        a.texture0 = 1f;
+        a.textures = new Texture[] { null, new Texture2D(1, 1, TextureFormat.RGB24, false) };
         World.Step();
         Assert.Equal("0,1,0,1|0.9|1,1,0.75,0", S(asset.GetColor("_Color")) + "|" + S(asset.GetFloat("_Cutoff")) + "|" + S(asset.GetVector("_MainTex_ST")));
+        Assert.Same(a.textures[1], asset.GetTexture("_MainTex"));
         a.enabled = false;
         Assert.Equal("0,0,1,1|0.4|1,1,0.75,0", S(asset.GetColor("_Color")) + "|" + S(asset.GetFloat("_Cutoff")) + "|" + S(asset.GetVector("_MainTex_ST")));
     }
