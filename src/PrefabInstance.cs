@@ -73,7 +73,9 @@ public class PrefabInstance : MonoBehaviour
         // get all renderers in all children
         foreach (Renderer rend in source.GetComponentsInChildren(typeof(Renderer), true))
         {
-            // Skinned renderers hold their own mesh; any other renderer needs a MeshFilter.
+            // Skinned renderers hold their own mesh; any other renderer needs a MeshFilter, and one
+            // without (particles, sprites, lines) has no mesh to preview.
+            if ((rend as SkinnedMeshRenderer) == null && rend.GetComponent<MeshFilter>() == null) continue;
             Mesh mesh = (rend as SkinnedMeshRenderer) != null ? (rend as SkinnedMeshRenderer).sharedMesh : rend.GetComponent<MeshFilter>().sharedMesh;
             things.Add(new Thingy
             {

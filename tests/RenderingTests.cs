@@ -328,6 +328,7 @@ public class RenderingTests
         Meshed(lamp, "A");
         SkinnedMeshRenderer bulb = SceneKit.Obj("Bulb", lamp.transform, new Vector3(0f, 0.5f, 0f)).AddComponent<SkinnedMeshRenderer>();
         bulb.sharedMesh = new Mesh("B", new Bounds(Vector3.zero, Vector3.one));
+        SceneKit.Obj("Sparks", lamp.transform).AddComponent<MeshRenderer>();
         SceneKit.Add<PrefabInstance>(SceneKit.Obj("ShadeSlot", lamp.transform, new Vector3(0.5f, 0f, 0f)), "prefab", shade);
         GameObject off = SceneKit.Obj("Off", lamp.transform);
         SceneKit.Add<PrefabInstance>(off, "prefab", shade);
