@@ -232,13 +232,13 @@ public class MassPropertyBlock : MonoBehaviour
     }
 
     /// <summary>
-    /// With add false the list is replaced outright, including by null.
+    /// With add false the list is replaced outright; null clears it.
     /// </summary>
     public virtual void SetTargets(List<Renderer> targets, bool add = false)
     {
         if (!add)
         {
-            targetRenderers = targets;
+            targetRenderers = targets ?? new List<Renderer>();
         }
         else
         {

@@ -96,6 +96,10 @@ public class RenderingTests
         mpb.enabled = false;
         Assert.Same(m1, r3.sharedMaterial);
         Assert.True(r3.m_PropertyBlock.isEmpty);
+        mpb.SetTargets(null);
+        mpb.enabled = true;
+        World.Step();
+        Assert.Same(m1, r3.sharedMaterial);
     }
 
     [Theory]
