@@ -232,6 +232,18 @@ public class MassPropertyBlock : MonoBehaviour
     }
 
     /// <summary>
+    /// The material instances made for the groups go with the component.
+    /// </summary>
+    void OnDestroy()
+    {
+        materialGroups.ForEach(materialGroup =>
+        {
+            if (materialGroup.material != materialGroup.originalMaterial)
+                Destroy(materialGroup.material);
+        });
+    }
+
+    /// <summary>
     /// With add false the list is replaced outright; null clears it.
     /// </summary>
     public virtual void SetTargets(List<Renderer> targets, bool add = false)
@@ -288,9 +300,11 @@ public class MassPropertyBlock : MonoBehaviour
             {
                 for (int i = 0; i < properties.Count; i++)
                 {
-                    // Throws if a property was added to the list after its group was created.
-                    MaterialPropertyValue p1 =
-                        materialGroup.defaultProperties[properties[i].definition];
+                    // A property added to the list after its group was created has no captured
+                    // source value, so it is skipped.
+                    MaterialPropertyValue p1;
+                    if (!materialGroup.defaultProperties.TryGetValue(properties[i].definition, out p1))
+                        continue;
                     MaterialPropertyValue p2 =
                         Lerp(p1, properties[i].value, appliedWeight);
                     SetPropertyBlockProperty(materialPropertyBlock,
