@@ -87,7 +87,7 @@ public class FBXAttributeAnimator : MaterialModifier {
 
 	public override void OnAssignModifiedMaterials()
 	{
-		if(!animateRealAsset)
+		if(!animateRealAsset && meshRenderer.sharedMaterial)
 		{
 			// on the copy path this is the first copy just assigned, so edits never reach the
 			// asset and only the first material is animated.

@@ -42,6 +42,14 @@ public class MaterialModifier : MonoBehaviour
 			ResetMaterials ();
 	}
 
+	// copies are DontSave, so they are never unloaded unless destroyed here.
+	void OnDestroy()
+	{
+		if (copyMaterials != null)
+			for (int i = 0; i < copyMaterials.Length; i++)
+				DestroyImmediate (copyMaterials [i], true);
+	}
+
 	private void SetModified()
 	{
 		if (!MaterialsAreSynced (originalMaterials, meshRenderer.sharedMaterials))
@@ -50,7 +58,7 @@ public class MaterialModifier : MonoBehaviour
 			{
 				// a _COPY material means copies are already assigned, so they are not taken as
 				// originals and this pass is skipped.
-				if(mat.name.EndsWith("_COPY"))
+				if(mat != null && mat.name.EndsWith("_COPY"))
 				{
 					modified = false;
 					return;
@@ -72,6 +80,9 @@ public class MaterialModifier : MonoBehaviour
 
 			//para cada material usado, copia um pra ser usado e editado pra nao poluir o original
 			for (int i = 0; i < originalMaterials.Length; i++) {
+				// an empty slot keeps an empty copy.
+				if (originalMaterials [i] == null)
+					continue;
 				Material copy = new Material (meshRenderer.sharedMaterials [i]);
 				copy.name += "_COPY";
 				// DontSave keeps copies out of scene and asset saves.
@@ -81,6 +92,8 @@ public class MaterialModifier : MonoBehaviour
 		} else {
 			//se os materiais originais foram mudados, atualizar os usados com a mudança
 			for (int i = 0; i < originalMaterials.Length; i++) {
+				if (originalMaterials [i] == null || copyMaterials [i] == null)
+					continue;
 				copyMaterials [i].shader = originalMaterials [i].shader;
 				copyMaterials [i].CopyPropertiesFromMaterial (originalMaterials [i]);
 				copyMaterials [i].renderQueue = originalMaterials [i].renderQueue;
