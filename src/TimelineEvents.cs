@@ -60,7 +60,8 @@ public class TimelineEvents : MonoBehaviour
 
     void Update()
     {
-        foreach (var dirEvent in onCompleteEvents)
+        // A copy, so listeners may register other directors while the events fire.
+        foreach (var dirEvent in new Dictionary<PlayableDirector, FireableEvent>(onCompleteEvents))
         {
             PlayableDirector director = dirEvent.Key;
             FireableEvent fireable = dirEvent.Value;
