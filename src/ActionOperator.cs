@@ -17,7 +17,8 @@ public class ActionOperator : MonoBehaviour
 		// running outside play mode.
 		if (Application.isPlaying)
 		{
-			foreach (KeyAction act in actions)
+			// a copy, so an action may add or remove actions while it runs.
+			foreach (KeyAction act in actions.ToArray())
 			{
 				if (act != null && act.action != null && this != null && gameObject != null)
 					act.Do (gameObject);
