@@ -93,7 +93,9 @@ public class MusicTheme : Singleton<MusicTheme>
 		requestForward = false;
 		clipIndex++;
 
-		StartCoroutine(PlayMusicSection(clipLibrary[clipIndex]));
+		// The last section has no next one, so the chain ends with it.
+		if (clipIndex < clipLibrary.Count)
+			StartCoroutine(PlayMusicSection(clipLibrary[clipIndex]));
 	}
 
 
