@@ -74,7 +74,8 @@ public class FBXAttributeAnimator : MaterialModifier {
 	{
 		if (material && animateRealAsset)
 		{
-			// only colours and floats are put back; texture offsets keep their last values.
+			// only colours and floats are put back; texture offsets and the texture pick keep their
+			// last values.
 			RestoreOriginalValues ();
 			//reset values:
 			if(material){
@@ -86,7 +87,7 @@ public class FBXAttributeAnimator : MaterialModifier {
 
 	public override void OnAssignModifiedMaterials()
 	{
-		if(!animateRealAsset)
+		if(!animateRealAsset && meshRenderer.sharedMaterial)
 		{
 			// on the copy path this is the first copy just assigned, so edits never reach the
 			// asset and only the first material is animated.
@@ -133,6 +134,7 @@ public class FBXAttributeAnimator : MaterialModifier {
 			UpdateColors ();
 			UpdateFloats ();
 			UpdateVectors ();
+			UpdateTextures ();
 		}
 	}
 

@@ -96,6 +96,10 @@ public class RenderingTests
         mpb.enabled = false;
         Assert.Same(m1, r3.sharedMaterial);
         Assert.True(r3.m_PropertyBlock.isEmpty);
+        mpb.SetTargets(null);
+        mpb.enabled = true;
+        World.Step();
+        Assert.Same(m1, r3.sharedMaterial);
     }
 
     [Theory]
@@ -256,8 +260,12 @@ public class RenderingTests
         a.color0 = new Color(0f, 1f, 0f, 1f);
         a.float0 = 0.9f;
         a.vector0 = new Vector4(0f, 0f, 0.75f, 0f);
+        a.textureProperties = 1;
+        a.texture0 = 1f;
+        a.textures = new Texture[] { null, new Texture2D(1, 1, TextureFormat.RGB24, false) };
         World.Step();
         Assert.Equal("0,1,0,1|0.9|1,1,0.75,0", S(asset.GetColor("_Color")) + "|" + S(asset.GetFloat("_Cutoff")) + "|" + S(asset.GetVector("_MainTex_ST")));
+        Assert.Same(a.textures[1], asset.GetTexture("_MainTex"));
         a.enabled = false;
         Assert.Equal("0,0,1,1|0.4|1,1,0.75,0", S(asset.GetColor("_Color")) + "|" + S(asset.GetFloat("_Cutoff")) + "|" + S(asset.GetVector("_MainTex_ST")));
     }
@@ -324,6 +332,7 @@ public class RenderingTests
         Meshed(lamp, "A");
         SkinnedMeshRenderer bulb = SceneKit.Obj("Bulb", lamp.transform, new Vector3(0f, 0.5f, 0f)).AddComponent<SkinnedMeshRenderer>();
         bulb.sharedMesh = new Mesh("B", new Bounds(Vector3.zero, Vector3.one));
+        SceneKit.Obj("Sparks", lamp.transform).AddComponent<MeshRenderer>();
         SceneKit.Add<PrefabInstance>(SceneKit.Obj("ShadeSlot", lamp.transform, new Vector3(0.5f, 0f, 0f)), "prefab", shade);
         GameObject off = SceneKit.Obj("Off", lamp.transform);
         SceneKit.Add<PrefabInstance>(off, "prefab", shade);
