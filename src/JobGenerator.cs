@@ -43,7 +43,7 @@ public class JobGenerator : MonoBehaviour
     {
         JobDetails _job = new JobDetails();
 
-        _job.UniqueID = Random.Range(1000, (int)Time.time);
+        _job.UniqueID = Random.Range(1000, int.MaxValue);
 
         //removes time between 0 and 45 minutes
         m_StoredTime = m_StoredTime.AddMinutes(-Random.Range(0, 45));
