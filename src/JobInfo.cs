@@ -60,7 +60,7 @@ public class JobInfo : MonoBehaviour
         SetColorBlock(m_SpecialColor);
         m_TransferText.SetActive(true);
         // Special missions show transfer text instead of a star rating.
-        m_StarRanking.HideStarts();
+        m_StarRanking.HideStars();
     }
 
     //attempts to set the color block of the button

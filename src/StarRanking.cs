@@ -20,7 +20,7 @@ public class StarRanking : MonoBehaviour
         }
     }
 
-    public void HideStarts()
+    public void HideStars()
     {
         DisplayStarRating(0);
     }
