@@ -28,14 +28,14 @@ public class OpNetwork : MonoBehaviour
     /// Only the first entry is checked, and it must exactly equal the lowercased password. For
     /// example, a password of 'Abc1' accepts only 'abc1'.
     /// </summary>
-    public bool CheckCredientials(List<string> credientials)
+    public bool CheckCredentials(List<string> credentials)
     {
-        bool correctCredientials = false;
+        bool correctCredentials = false;
 
-        if (credientials[0] == AccessPassword.ToLower())
-            correctCredientials = true;
+        if (credentials[0] == AccessPassword.ToLower())
+            correctCredentials = true;
 
-        return correctCredientials;
+        return correctCredentials;
     }
 
     /// <summary>

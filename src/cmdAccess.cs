@@ -8,10 +8,10 @@ using UnityEngine;
 public class cmdAccess : CommandProcess
 {
     /// <summary>
-    /// Slot in accessCredientials that the next typed entry overwrites.
+    /// Slot in accessCredentials that the next typed entry overwrites.
     /// </summary>
     int PasswordAccessIndex;
-    List<string> accessCredientials;
+    List<string> accessCredentials;
 
     AccessPoint storedDevice;
     SecurityType storedSecurityType;
@@ -97,12 +97,12 @@ public class cmdAccess : CommandProcess
                     PasswordAccessIndex = 0;
                     // Prefilled with the expected values only to size the list: 1 slot for keypad,
                     // 2 for password. Player input overwrites each slot before the check.
-                    accessCredientials = new List<string>();
+                    accessCredentials = new List<string>();
 
                     switch (storedSecurityType)
                     {
                         case SecurityType.keypad:
-                            accessCredientials.Add(deviceSecurity.GetComponent<Security_Keypad>().Password);
+                            accessCredentials.Add(deviceSecurity.GetComponent<Security_Keypad>().Password);
                             // The keypad also uses userPassword mode, so the typed PIN reaches
                             // ProcessAccess.
                             consoleRef.currentEntryMode = consoleEntryMode.userPassword;
@@ -113,8 +113,8 @@ public class cmdAccess : CommandProcess
 
                             break;
                         case SecurityType.password:
-                            accessCredientials.Add(deviceSecurity.GetComponent<Security_UserPass>().Username);
-                            accessCredientials.Add(deviceSecurity.GetComponent<Security_UserPass>().Password);
+                            accessCredentials.Add(deviceSecurity.GetComponent<Security_UserPass>().Username);
+                            accessCredentials.Add(deviceSecurity.GetComponent<Security_UserPass>().Password);
                             consoleRef.currentEntryMode = consoleEntryMode.userPassword;
                             // Username comes first, and ProcessAccess asks for the password after
                             // it.
@@ -199,7 +199,7 @@ public class cmdAccess : CommandProcess
         base.ProcessAccess(cmd);
 
         // PasswordAccessIndex must stay below the slot count prepared in processCommand.
-        accessCredientials[PasswordAccessIndex] = cmd.command;
+        accessCredentials[PasswordAccessIndex] = cmd.command;
         PasswordAccessIndex++;
 
         // This is the device set as connected in processCommand.
@@ -213,13 +213,13 @@ public class cmdAccess : CommandProcess
 
                 Security_Keypad _deviceRef = _storedDevice.GetComponent<Security_Keypad>();
 
-                bool correctCredientials = _deviceRef.CheckAccess(accessCredientials[0]);
+                bool correctCredentials = _deviceRef.CheckAccess(accessCredentials[0]);
                 // The lock state follows the latest attempt, and the Keypad component is kept in
                 // step.
-                _deviceRef.isLocked = !correctCredientials;
+                _deviceRef.isLocked = !correctCredentials;
                 _storedDevice.GetComponent<Keypad>().m_IsLocked = _deviceRef.isLocked;
 
-                if (correctCredientials)
+                if (correctCredentials)
                 {
                     addOutput("PIN accepted");
                     consoleRef.currentEntryMode = consoleEntryMode.standard;
@@ -247,10 +247,10 @@ public class cmdAccess : CommandProcess
 
                 Security_UserPass _deviceRef = _storedDevice.GetComponent<Security_UserPass>();
 
-                bool correctCredientials = _deviceRef.CheckAccess(accessCredientials[0], accessCredientials[1]);
-                _deviceRef.isLocked = !correctCredientials;
+                bool correctCredentials = _deviceRef.CheckAccess(accessCredentials[0], accessCredentials[1]);
+                _deviceRef.isLocked = !correctCredentials;
 
-                if (correctCredientials)
+                if (correctCredentials)
                 {
                     HandleDeviceType(_storedDevice);
                 }
@@ -270,7 +270,7 @@ public class cmdAccess : CommandProcess
         // input.
         consoleRef.connectedAccessPoint = null;
         storedDevice = null;
-        accessCredientials = new List<string>();
+        accessCredentials = new List<string>();
 
         consoleRef.currentEntryMode = consoleEntryMode.standard;
     }

@@ -8,7 +8,7 @@ using UnityEngine;
 public class cmdConnect : CommandProcess
 {
     int PasswordAccessIndex;
-    List<string> accessCredientials;
+    List<string> accessCredentials;
 
     public override void OnEnable()
     {
@@ -16,9 +16,9 @@ public class cmdConnect : CommandProcess
         
         // Two slots so ProcessAccess can write by index. Only the first is used for the network
         // password.
-        accessCredientials = new List<string>();
-        accessCredientials.Add(string.Empty);
-        accessCredientials.Add(string.Empty);
+        accessCredentials = new List<string>();
+        accessCredentials.Add(string.Empty);
+        accessCredentials.Add(string.Empty);
     }
 
     public override void processCommand(Command cmd)
@@ -106,14 +106,14 @@ public class cmdConnect : CommandProcess
     {
         base.ProcessAccess(cmd);
 
-        accessCredientials[PasswordAccessIndex] = cmd.command;
+        accessCredentials[PasswordAccessIndex] = cmd.command;
         PasswordAccessIndex++;
 
         if (PasswordAccessIndex == 1)
         {
             PasswordAccessIndex = 0;
 
-            if (consoleRef.connectedNetwork.CheckCredientials(accessCredientials))
+            if (consoleRef.connectedNetwork.CheckCredentials(accessCredentials))
             {
                 // A correct password leaves the network unlocked for later connects.
                 consoleRef.connectedNetwork.networkLocked = false;
