@@ -209,14 +209,14 @@ public class Console : MonoBehaviour
     }
 
     /// <summary>
-    /// With _propogate false the line is updated but listeners are not told.
+    /// With _propagate false the line is updated but listeners are not told.
     /// </summary>
-    public void addCharacter(string newCharacter, bool _propogate)
+    public void addCharacter(string newCharacter, bool _propagate)
     {
         currentInput += newCharacter;
         updateInput();
 
-        if (!_propogate)
+        if (!_propagate)
         {
             return;
         }
@@ -648,7 +648,7 @@ public class Console : MonoBehaviour
     /// gives "&lt;access point&gt;\docs\mail&gt;". connectedAccessPoint and _folder must both be
     /// non-null.
     /// </summary>
-    public void UpdateFolderInputEntry(OS_Folder _folder, bool _propogate)
+    public void UpdateFolderInputEntry(OS_Folder _folder, bool _propagate)
     {
         string newFolderString = string.Empty;
         List<string> folderMembers = new List<string>();
@@ -682,8 +682,8 @@ public class Console : MonoBehaviour
 
         FileBrowserApp _browser = _folder.m_FileSystemRef.m_BrowserAppRef;
 
-        // With _propogate false only the prompt changes and the file browser is not told.
-        if(_propogate)
+        // With _propagate false only the prompt changes and the file browser is not told.
+        if(_propagate)
         {
             _browser.FolderSelected( _folder, false );
         }
