@@ -21,9 +21,9 @@ public class CommandProcess : MonoBehaviour
         WorldData = consoleRef.WorldData;
     }
 
-    public void addOutput(string command)
+    public void addOutput(string newText)
     {
-        consoleRef.addOutput(command);
+        consoleRef.addOutput(newText);
     }
 
     public void outputHelp(Command cmd, string description)
