@@ -56,8 +56,8 @@ public class OS : MonoBehaviour
         WindowManager.AddWindow(_newCam);
         _newCam.LinkedAccessPoint = securityCam;
 
-        SecurityCamWindow _secCamTest = _newCam.WindowContent.GetComponent<SecurityCamWindow>();
-        _secCamTest.ProcessCamData(securityCam);
+        SecurityCamWindow _secCamWindow = _newCam.WindowContent.GetComponent<SecurityCamWindow>();
+        _secCamWindow.ProcessCamData(securityCam);
 
         _newCam.gameObject.SetActive(true);
     }
@@ -68,8 +68,8 @@ public class OS : MonoBehaviour
         WindowManager.AddWindow(_newCam);
         _newCam.LinkedAccessPoint = droneRef;
 
-        DroneCamWindow _secCamTest = _newCam.WindowContent.GetComponent<DroneCamWindow>();
-        _secCamTest.ProcessCamData(droneRef);
+        DroneCamWindow _droneCamWindow = _newCam.WindowContent.GetComponent<DroneCamWindow>();
+        _droneCamWindow.ProcessCamData(droneRef);
 
         _newCam.gameObject.SetActive(true);
     }
