@@ -100,9 +100,9 @@ public class MissionObserver : MonoBehaviour
         width = Convert.ToInt32( m_RectT.rect.width );
         height = Convert.ToInt32( m_RectT.rect.height );
 
-        Vector2 temp = m_RectT.transform.position;
-        float startX = temp.x - width / 2;
-        float startY = temp.y - height / 2;
+        Vector2 rectPosition = m_RectT.transform.position;
+        float startX = rectPosition.x - width / 2;
+        float startY = rectPosition.y - height / 2;
 
         Texture2D tex = new Texture2D( width, height, TextureFormat.RGB24, false );
         // Reads a region the size of the rect from the screen's bottom-left corner. A 1920x1080

@@ -111,14 +111,14 @@ public class OS_FileSystem : MonoBehaviour {
     }
 
     public string GetFileContents (string fileName) {
-        OS_File tempFile = GetFile (fileName);
+        OS_File file = GetFile (fileName);
 
         // Mail messages show their composed mail text instead of the raw FileContents.
-        if (tempFile is Client_MailMessage) {
-            return ((Client_MailMessage)tempFile).GetMailContents();
+        if (file is Client_MailMessage) {
+            return ((Client_MailMessage)file).GetMailContents();
         }
 
-        return tempFile.FileContents;
+        return file.FileContents;
     }
 
     public OS_Folder MoveIntoParentFolder () {
