@@ -132,8 +132,7 @@ public class IntroConsoleReveal : MonoBehaviour
         // True means there are no lines left; every added line starts with a newline.
         if(lineNo < chunkedStrings.Length)
         {
-            string t_Line = chunkedStrings[lineNo];
-            appendDisplayText("\n" + t_Line);
+            appendDisplayText("\n" + chunkedStrings[lineNo]);
             return false;
         }
         else

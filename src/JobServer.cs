@@ -91,8 +91,7 @@ public class JobServer : MonoBehaviour
 			JobDetails _nextDetails = registeredJobs[ index - 1 ];
 
 			//Timespan between the next two entries is used to generate new entry
-			DateTime difference = _initialDetails.m_SavedTime;
-			TimeSpan span = _nextDetails.m_SavedTime.Subtract( difference );
+			TimeSpan span = _nextDetails.m_SavedTime.Subtract( _initialDetails.m_SavedTime );
 			// Minutes is only the minutes part of the span (at most 59), not TotalMinutes.
 			int minute = span.Minutes;
 			

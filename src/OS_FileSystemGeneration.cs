@@ -235,8 +235,7 @@ public class OS_Folder
         bool contains = false;
         FileList.ForEach(_file =>
         {
-            var temp = _file.FileName;
-            if (temp.ToUpper() == filename.ToUpper())
+            if (_file.FileName.ToUpper() == filename.ToUpper())
                 contains = true;
         });
 
@@ -248,8 +247,7 @@ public class OS_Folder
         bool contains = false;
         FileList.ForEach(_file =>
         {
-            var temp = _file.FileName;
-            if (temp.ToUpper() == _requestedFile.FileName.ToUpper())
+            if (_file.FileName.ToUpper() == _requestedFile.FileName.ToUpper())
                 contains = true;
         });
 
@@ -265,8 +263,7 @@ public class OS_Folder
         OS_File _file = new OS_File();
         FileList.ForEach(_checkFile =>
         {
-            var temp = _checkFile.FileName;
-            if (temp.ToUpper() == filename.ToUpper())
+            if (_checkFile.FileName.ToUpper() == filename.ToUpper())
             {
                 _file = _checkFile;
             }
@@ -318,8 +315,7 @@ public class OS_Folder
         for (int i = 0; i < FileList.Count; i++)
         {
             var _file = FileList[i];
-            var temp = _file.FileName;
-            if (temp.ToUpper() == filename.ToUpper())
+            if (_file.FileName.ToUpper() == filename.ToUpper())
             {
                 index = i;
             }
