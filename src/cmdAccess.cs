@@ -40,7 +40,7 @@ public class cmdAccess : CommandProcess
         
         if(connectionDevice == null)
         {
-            addOutput(string.Empty + connectedDeviceName + " couldn't be found. Please check your spelling and try again");
+            addOutput(connectedDeviceName + " couldn't be found. Please check your spelling and try again");
             return;
         }
 

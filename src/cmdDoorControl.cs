@@ -39,7 +39,7 @@ public class cmdDoorControl : CommandProcess
 
         if (connectionDevice == null)
         {
-            addOutput(string.Empty + connectedDoorName + " couldn't be found. Please check your spelling and try again");
+            addOutput(connectedDoorName + " couldn't be found. Please check your spelling and try again");
             return;
         }
 
