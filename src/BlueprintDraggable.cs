@@ -18,7 +18,7 @@ public class BlueprintDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler
     private float screenWidth;
     private float screenHeight;
 
-    private float screenWidthPrecentage;
+    private float screenWidthPercentage;
     private float screenHeightPercentage;
 
     [SerializeField] private float m_MinZoom;
@@ -38,7 +38,7 @@ public class BlueprintDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler
         screenHeight = GetComponent<RectTransform>().rect.height;
 
         // Ratios of render texture size to the on-screen rect size.
-        screenWidthPrecentage = camTexture.width / screenWidth;
+        screenWidthPercentage = camTexture.width / screenWidth;
         screenHeightPercentage = camTexture.height / screenHeight;
 
         HackableItems = new List<BlueprintLabel>();

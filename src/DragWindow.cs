@@ -43,7 +43,7 @@ public class DragWindow : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
     // Drag Position Setter
     private void SetDraggedPosition(PointerEventData eventData)
     {
-        Vector2 setPostion = eventData.position - this.pointerWindowOffset;
-        this.baseWindow.transform.position = setPostion;
+        Vector2 setPosition = eventData.position - this.pointerWindowOffset;
+        this.baseWindow.transform.position = setPosition;
     }
 }
