@@ -137,10 +137,10 @@ public class FileBrowserApp : MonoBehaviour
     }
 
     /// <summary>
-    /// propogate false lets the console drive navigation without being told about its own change,
+    /// propagate false lets the console drive navigation without being told about its own change,
     /// which would echo back to it.
     /// </summary>
-    public void FolderSelected(OS_Folder _folder, bool propogate)
+    public void FolderSelected(OS_Folder _folder, bool propagate)
     {
         //clear the listing
         ClearListing();
@@ -164,7 +164,7 @@ public class FileBrowserApp : MonoBehaviour
         //reset file display;
         ToggleDetailsPane(false);
 
-        if(propogate) 
+        if(propagate) 
         {
             // Goes to the console only when the change started in this UI.
             m_ConsoleRef.UpdateFolderInputEntry(_folder, false);
@@ -176,7 +176,7 @@ public class FileBrowserApp : MonoBehaviour
         FileSelected(_file, true);
     }
 
-    public void FileSelected(OS_File _file, bool _propogate)
+    public void FileSelected(OS_File _file, bool _propagate)
     {
         //clear the details pane
         ToggleDetailsPane(true);
@@ -220,7 +220,7 @@ public class FileBrowserApp : MonoBehaviour
                
         m_FolderPath.SetText(_pathString);
 
-        if(_propogate)
+        if(_propagate)
         {
             m_ConsoleRef.DisplayFileContents(_filename);
         }

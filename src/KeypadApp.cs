@@ -87,7 +87,7 @@ public class KeypadApp : MonoBehaviour
         InputDigit(_digit, true);
     }
 
-    public void InputDigit(int _digit, bool _propogate)
+    public void InputDigit(int _digit, bool _propagate)
     {
         if (m_CodeEntryGroup.alpha == 0f)
         {
@@ -99,7 +99,7 @@ public class KeypadApp : MonoBehaviour
         m_KeycodeInput[m_CurrentIndex] = _digit;
 
         //send a message to display
-        if(_propogate) 
+        if(_propagate) 
         {
             m_InputListener.SendCharacter(_digit.ToString());
         }
