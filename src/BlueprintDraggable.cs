@@ -129,12 +129,12 @@ public class BlueprintDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler
         Vector2 _delta = -delta * Time.deltaTime;
 
         Vector3 _move = new Vector3(_delta.x, 0f, _delta.y) * ZoomMultiplier;
-        Vector3 _oldPosition = BlueprintCamTransform.position + _move;
+        Vector3 _newPosition = BlueprintCamTransform.position + _move;
 
         // A move that would leave the bounds is dropped whole, not clamped to the edge.
-        if (bounds.isWithinBounds(_oldPosition))
+        if (bounds.isWithinBounds(_newPosition))
         {
-            BlueprintCamTransform.position = _oldPosition;
+            BlueprintCamTransform.position = _newPosition;
         }
 
         UpdateLabelPositioning();
