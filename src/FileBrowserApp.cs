@@ -88,9 +88,9 @@ public class FileBrowserApp : MonoBehaviour
     {
         //get folder list from current
 
-        OS_Folder _filePath = storedFileSystem.CurrentFolder;
+        OS_Folder _currentFolder = storedFileSystem.CurrentFolder;
         // Only the direct children of the current folder are listed; subfolders are not walked.
-        List<OS_Folder> folderList = _filePath.FolderList;
+        List<OS_Folder> folderList = _currentFolder.FolderList;
 
         folderList.ForEach(_folder =>
         {
@@ -106,8 +106,8 @@ public class FileBrowserApp : MonoBehaviour
 
     private void PopulateFiles()
     {
-        OS_Folder _filePath = storedFileSystem.CurrentFolder;
-        List<OS_File> fileList = _filePath.FileList;
+        OS_Folder _currentFolder = storedFileSystem.CurrentFolder;
+        List<OS_File> fileList = _currentFolder.FileList;
 
         fileList.ForEach(_file =>
         {
@@ -183,7 +183,7 @@ public class FileBrowserApp : MonoBehaviour
         ResetDetails();
 
         //show the document in the console
-        string _filename = string.Empty;
+        string _consoleText = string.Empty;
         // Files whose FileType is "message" are cast to Client_MailMessage; any other type is
         // shown as plain text.
         if(_file.FileType == "message")
@@ -192,7 +192,7 @@ public class FileBrowserApp : MonoBehaviour
             m_EmailDisplay.Populate((Client_MailMessage) _file);
 
             // For mail the console gets the formatted mail contents, not the raw FileContents.
-            _filename = ((Client_MailMessage)_file).GetMailContents();
+            _consoleText = ((Client_MailMessage)_file).GetMailContents();
         }
         else
         {
@@ -205,7 +205,7 @@ public class FileBrowserApp : MonoBehaviour
             m_FileDetails.SetText(_contents);
 
             // The console gets the raw text, with "/n" left in place.
-            _filename = _file.FileContents;
+            _consoleText = _file.FileContents;
         }
 
         //update storedFileSystem path
@@ -222,7 +222,7 @@ public class FileBrowserApp : MonoBehaviour
 
         if(_propagate)
         {
-            m_ConsoleRef.DisplayFileContents(_filename);
+            m_ConsoleRef.DisplayFileContents(_consoleText);
         }
     }
 
