@@ -84,12 +84,12 @@ public class SecurityCamera : AccessPoint
     }
     bool checkBounds(float inputAngle, float bounds)
     {
-        float rotZ = inputAngle;
+        float angle = inputAngle;
         // Maps euler angles above 180 back near zero, so that 350 compares as 10 against symmetric
         // bounds.
-        if (rotZ > 180)
-            rotZ = 360 - rotZ;
-        return rotZ >= -bounds && rotZ <= bounds;
+        if (angle > 180)
+            angle = 360 - angle;
+        return angle >= -bounds && angle <= bounds;
     }
 
     void Update()
