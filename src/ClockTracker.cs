@@ -18,19 +18,19 @@ public class ClockTracker : MonoBehaviour
     public void UpdateTime(System.DateTime currentDateTime)
     {
         // Always starts as HH:mm; other depths add fields: 9:05:07.042 gives "09:05:07:042".
-        string _hour = string.Format("{0}:{1}", currentDateTime.Hour.ToString("D2"), currentDateTime.Minute.ToString("D2"));
+        string _timeText = string.Format("{0}:{1}", currentDateTime.Hour.ToString("D2"), currentDateTime.Minute.ToString("D2"));
 
         switch (m_ClockDepth)
         {
             case ClockDepth.hour_minute_second:
-                _hour = string.Format("{0}:{1}", _hour, currentDateTime.Second.ToString("D2"));
+                _timeText = string.Format("{0}:{1}", _timeText, currentDateTime.Second.ToString("D2"));
                 break;
             case ClockDepth.hour_minute_second_milli:
-                _hour = string.Format("{0}:{1}:{2}", _hour, currentDateTime.Second.ToString("D2"), currentDateTime.Millisecond.ToString("D3"));
+                _timeText = string.Format("{0}:{1}:{2}", _timeText, currentDateTime.Second.ToString("D2"), currentDateTime.Millisecond.ToString("D3"));
                 break;
         }
 
 
-        ClockText.text = _hour;
+        ClockText.text = _timeText;
     }
 }
