@@ -18,9 +18,9 @@ public class CameraServer : SubNetwork
 	{
 		availableCameras = new List<SecurityCamera>();
 
-		int num = transform.childCount;
+		int childCount = transform.childCount;
 		List<int> possibleVals = new List<int>();
-		for (int a = 0; a < num; a++)
+		for (int a = 0; a < childCount; a++)
 			possibleVals.Add(a);
 
         int curNum = 0;
@@ -41,8 +41,8 @@ public class CameraServer : SubNetwork
 	}
     void GenerateCameraLinks()
     {
-        int num = this.transform.childCount;
-        for (int a = 0; a < num; a++)
+        int childCount = this.transform.childCount;
+        for (int a = 0; a < childCount; a++)
         {
             Transform child = transform.GetChild(a);
             // PopulateCameras has listed each camera already, so only a missing one is added.

@@ -91,21 +91,21 @@ public class Slider : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
     public void HandleSlider(Vector2 mousePosition)
     {
         // Widening to Vector3 sets z to 0, and the handle's position is written with z 0.
-        Vector3 temp = mousePosition;
+        Vector3 handlePosition = mousePosition;
 
         switch (SliderOrientation)
         {
             case sliderOrientation.horizontal:
-                temp = HandleHorizontal(temp);
+                handlePosition = HandleHorizontal(handlePosition);
                 break;
             case sliderOrientation.vertical:
-                temp = HandleVertical(temp);
+                handlePosition = HandleVertical(handlePosition);
                 break;
         }
 
         // Sets the slider transform according to your dragging,
         // until it reaches its limits as set by it's handles
-        this.transform.position = temp;
+        this.transform.position = handlePosition;
 
         // Gets the percentage value of the slider's position
         this.slidePercentage = this.GetPercentage();
