@@ -23,7 +23,7 @@ public class Drone : AccessPoint
     float heightTracker;
 
     /// <summary>
-    /// Runs before Awake on an active object, so m_DroneMovement is set before any input arrives.
+    /// Runs after Awake on an active object, so m_DroneMovement is set before any input arrives.
     /// </summary>
     void OnEnable()
     {
