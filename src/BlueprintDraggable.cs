@@ -18,7 +18,7 @@ public class BlueprintDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler
     private float screenWidth;
     private float screenHeight;
 
-    private float screenWidthPrecentage;
+    private float screenWidthPercentage;
     private float screenHeightPercentage;
 
     [SerializeField] private float m_MinZoom;
@@ -38,7 +38,7 @@ public class BlueprintDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler
         screenHeight = GetComponent<RectTransform>().rect.height;
 
         // Ratios of render texture size to the on-screen rect size.
-        screenWidthPrecentage = camTexture.width / screenWidth;
+        screenWidthPercentage = camTexture.width / screenWidth;
         screenHeightPercentage = camTexture.height / screenHeight;
 
         HackableItems = new List<BlueprintLabel>();
@@ -129,12 +129,12 @@ public class BlueprintDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler
         Vector2 _delta = -delta * Time.deltaTime;
 
         Vector3 _move = new Vector3(_delta.x, 0f, _delta.y) * ZoomMultiplier;
-        Vector3 _oldPosition = BlueprintCamTransform.position + _move;
+        Vector3 _newPosition = BlueprintCamTransform.position + _move;
 
         // A move that would leave the bounds is dropped whole, not clamped to the edge.
-        if (bounds.isWithinBounds(_oldPosition))
+        if (bounds.isWithinBounds(_newPosition))
         {
-            BlueprintCamTransform.position = _oldPosition;
+            BlueprintCamTransform.position = _newPosition;
         }
 
         UpdateLabelPositioning();

@@ -88,9 +88,9 @@ public class FileBrowserApp : MonoBehaviour
     {
         //get folder list from current
 
-        OS_Folder _filePath = storedFileSystem.CurrentFolder;
+        OS_Folder _currentFolder = storedFileSystem.CurrentFolder;
         // Only the direct children of the current folder are listed; subfolders are not walked.
-        List<OS_Folder> folderList = _filePath.FolderList;
+        List<OS_Folder> folderList = _currentFolder.FolderList;
 
         folderList.ForEach(_folder =>
         {
@@ -106,8 +106,8 @@ public class FileBrowserApp : MonoBehaviour
 
     private void PopulateFiles()
     {
-        OS_Folder _filePath = storedFileSystem.CurrentFolder;
-        List<OS_File> fileList = _filePath.FileList;
+        OS_Folder _currentFolder = storedFileSystem.CurrentFolder;
+        List<OS_File> fileList = _currentFolder.FileList;
 
         fileList.ForEach(_file =>
         {
@@ -137,10 +137,10 @@ public class FileBrowserApp : MonoBehaviour
     }
 
     /// <summary>
-    /// propogate false lets the console drive navigation without being told about its own change,
+    /// propagate false lets the console drive navigation without being told about its own change,
     /// which would echo back to it.
     /// </summary>
-    public void FolderSelected(OS_Folder _folder, bool propogate)
+    public void FolderSelected(OS_Folder _folder, bool propagate)
     {
         //clear the listing
         ClearListing();
@@ -164,7 +164,7 @@ public class FileBrowserApp : MonoBehaviour
         //reset file display;
         ToggleDetailsPane(false);
 
-        if(propogate) 
+        if(propagate) 
         {
             // Goes to the console only when the change started in this UI.
             m_ConsoleRef.UpdateFolderInputEntry(_folder, false);
@@ -176,14 +176,14 @@ public class FileBrowserApp : MonoBehaviour
         FileSelected(_file, true);
     }
 
-    public void FileSelected(OS_File _file, bool _propogate)
+    public void FileSelected(OS_File _file, bool _propagate)
     {
         //clear the details pane
         ToggleDetailsPane(true);
         ResetDetails();
 
         //show the document in the console
-        string _filename = string.Empty;
+        string _consoleText = string.Empty;
         // Files whose FileType is "message" are cast to Client_MailMessage; any other type is
         // shown as plain text.
         if(_file.FileType == "message")
@@ -192,7 +192,7 @@ public class FileBrowserApp : MonoBehaviour
             m_EmailDisplay.Populate((Client_MailMessage) _file);
 
             // For mail the console gets the formatted mail contents, not the raw FileContents.
-            _filename = ((Client_MailMessage)_file).GetMailContents();
+            _consoleText = ((Client_MailMessage)_file).GetMailContents();
         }
         else
         {
@@ -205,7 +205,7 @@ public class FileBrowserApp : MonoBehaviour
             m_FileDetails.SetText(_contents);
 
             // The console gets the raw text, with "/n" left in place.
-            _filename = _file.FileContents;
+            _consoleText = _file.FileContents;
         }
 
         //update storedFileSystem path
@@ -220,9 +220,9 @@ public class FileBrowserApp : MonoBehaviour
                
         m_FolderPath.SetText(_pathString);
 
-        if(_propogate)
+        if(_propagate)
         {
-            m_ConsoleRef.DisplayFileContents(_filename);
+            m_ConsoleRef.DisplayFileContents(_consoleText);
         }
     }
 
