@@ -16,9 +16,9 @@ public class GameObjectManager : Singleton<GameObjectManager>
     /// The argument is a comma list of array indices, e.g. "0,3" sets elements 0 and 3; bad or
     /// out-of-range entries throw.
     /// </summary>
-    public void EnableGameObjects(string arrayLocationsToDisable, bool enable)
+    public void EnableGameObjects(string commaSeparatedLocations, bool enable)
     {
-        arraylocations = arrayLocationsToDisable.Split(',');
+        arraylocations = commaSeparatedLocations.Split(',');
         foreach (string each in arraylocations)
         {
             gameobjects[int.Parse(each)].SetActive(enable);
