@@ -67,11 +67,11 @@ public class GenericAssigner<T, U> : MonoBehaviour, IGenericAssigner
         // assignee field is ignored.
         Action<List<T>> onFind = delegate(List<T> components)
         {
-            U[] meComponent = GetComponents<U>();
-            if (meComponent.Length > 1)
+            U[] ownComponents = GetComponents<U>();
+            if (ownComponents.Length > 1)
             {
-                for (int i = 0; i < meComponent.Length; i++)
-                    Assign(meComponent[i], components);
+                for (int i = 0; i < ownComponents.Length; i++)
+                    Assign(ownComponents[i], components);
                 return;
             }
 			
