@@ -103,16 +103,16 @@ public class XMLNode : Hashtable
         string[] splits = path.Split(separator);
         XMLNode current = this;
         XMLNodeList nodeList = null;
-        bool isNodeListspath = false;
+        bool isNodeListPath = false;
         object ret = null;
 
         for (int index = 0; index < splits.Length; index++)
         {
-            if (isNodeListspath)
+            if (isNodeListPath)
             {
                 current = (XMLNode)nodeList[Int32.Parse(splits[index])];
                 ret = current;
-                isNodeListspath = false;
+                isNodeListPath = false;
             }
             else
             {
@@ -122,7 +122,7 @@ public class XMLNode : Hashtable
                 if (ret is ArrayList)
                 {
                     nodeList = ret as XMLNodeList;
-                    isNodeListspath = true;
+                    isNodeListPath = true;
                 }
                 else
                 {
@@ -133,7 +133,7 @@ public class XMLNode : Hashtable
             }
         }
         // When the path ends on a list tag, the whole list is returned rather than a single node.
-        if (isNodeListspath)
+        if (isNodeListPath)
             return nodeList;
         return current;
     }
