@@ -23,8 +23,7 @@ public class DimensionMonitor : MonoBehaviour
     }
     void OnGUI()
     {
-        bool lengthsChanged = CheckLengths();
-        if (lengthsChanged)
+        if (CheckLengths())
         {
             m_StoredDimension = m_DimensionT.localScale;
 

@@ -15,8 +15,7 @@ public class Language : MonoBehaviour
         get
         {
             // Only GetFilePath uses this, and its result is then overwritten.
-            string path = "file://" + Application.dataPath;
-            return path;
+            return "file://" + Application.dataPath;
         }
     }
     private static string streamingAssetsPath
@@ -75,8 +74,7 @@ public class Language : MonoBehaviour
     {
         // A path with a URL scheme is streamed through WWW, and any other path is read from disk
         // synchronously.
-        bool required = filePath.Contains("://");
-        return required;
+        return filePath.Contains("://");
     }
 
     /// Loads The XML File

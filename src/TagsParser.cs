@@ -39,7 +39,6 @@ public class TagsParser
                 }
             }
         }
-        string returnString = new string(textChars);
-        return returnString;
+        return new string(textChars);
     }
 }

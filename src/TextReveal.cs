@@ -157,12 +157,9 @@ public class TextReveal : MonoBehaviour
         int letterCount = 0;
 
         // Starts from empty so earlier text does not flash before typing begins.
-        string _newString = displayString.Substring(0, letterCount);
-        setDisplayText(_newString);
+        setDisplayText(displayString.Substring(0, letterCount));
 
-        GameObject _textObj = getDisplayTextGO();
-
-        _textObj.SetActive(true);
+        getDisplayTextGO().SetActive(true);
 
         //go through the entire string one character at a time.
         while (letterCount < displayString.Length)
