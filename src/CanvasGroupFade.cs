@@ -18,7 +18,7 @@ public class CanvasGroupFade : MonoBehaviour
     private void Awake()
     {
         ImageGroup = GetComponent<CanvasGroup>();
-        // Every fade starts from defaultAlpha unless startAt0Alpha forces the start value.
+        // The first fade starts from defaultAlpha unless startAt0Alpha forces the start value.
         ImageGroup.alpha = defaultAlpha;
     }
 
