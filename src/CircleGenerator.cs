@@ -19,7 +19,7 @@ public class CircleGenerator : MonoBehaviour {
         // Targets are spread evenly across angleRange with a gap at each end: 3 targets over 180°
         // are 45° apart at -45, 0 and 45.
         float delta = 360.0f/((count+1) * (360/angleRange));
-        float cur = delta * (count+1) * 0.5f;
+        float halfRange = delta * (count+1) * 0.5f;
 
         for (int i = 0; i < count; ++i)
         {
@@ -28,11 +28,11 @@ public class CircleGenerator : MonoBehaviour {
                 
             // Angles are measured in the world XZ plane from +Z toward +X; the circle's own
             // rotation is ignored.
-            Vector3 point = PositionOnCircle(transform.position, radius, finalangle-cur);
+            Vector3 point = PositionOnCircle(transform.position, radius, finalangle-halfRange);
             targets[i].position = point;
 
             // Each target faces the direction angle - 180 gives, as seen from the centre.
-            targets[i].rotation = Quaternion.LookRotation(-PositionOnCircle(Vector3.zero, 1f, finalangle-cur-180));
+            targets[i].rotation = Quaternion.LookRotation(-PositionOnCircle(Vector3.zero, 1f, finalangle-halfRange-180));
         }
     }
 
