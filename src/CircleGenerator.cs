@@ -28,8 +28,7 @@ public class CircleGenerator : MonoBehaviour {
                 
             // Angles are measured in the world XZ plane from +Z toward +X; the circle's own
             // rotation is ignored.
-            Vector3 point = PositionOnCircle(transform.position, radius, finalangle-halfRange);
-            targets[i].position = point;
+            targets[i].position = PositionOnCircle(transform.position, radius, finalangle-halfRange);
 
             // Each target faces the direction angle - 180 gives, as seen from the centre.
             targets[i].rotation = Quaternion.LookRotation(-PositionOnCircle(Vector3.zero, 1f, finalangle-halfRange-180));
