@@ -31,7 +31,7 @@ public class Language : MonoBehaviour
     //Store Default Language
     public static string DEFAULT_LANGUAGE = "en";
     //Init current language with default one
-    public static string currentLanguageCode = "en";
+    public static string currentLanguageCode = DEFAULT_LANGUAGE;
     //Language Component Reference
     static Language languageComponent;
 
