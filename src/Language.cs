@@ -15,8 +15,7 @@ public class Language : MonoBehaviour
         get
         {
             // Only GetFilePath uses this, and its result is then overwritten.
-            string path = "file://" + Application.dataPath;
-            return path;
+            return "file://" + Application.dataPath;
         }
     }
     private static string streamingAssetsPath
@@ -32,7 +31,7 @@ public class Language : MonoBehaviour
     //Store Default Language
     public static string DEFAULT_LANGUAGE = "en";
     //Init current language with default one
-    public static string currentLanguageCode = "en";
+    public static string currentLanguageCode = DEFAULT_LANGUAGE;
     //Language Component Reference
     static Language languageComponent;
 
@@ -75,8 +74,7 @@ public class Language : MonoBehaviour
     {
         // A path with a URL scheme is streamed through WWW, and any other path is read from disk
         // synchronously.
-        bool required = filePath.Contains("://");
-        return required;
+        return filePath.Contains("://");
     }
 
     /// Loads The XML File
