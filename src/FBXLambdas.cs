@@ -16,11 +16,11 @@ public class FBXLambdas : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		ActionOperator normal = ActionOperator.Get (gameObject);
+		ActionOperator actionOperator = ActionOperator.Get (gameObject);
 		foreach (FBXAction act in v3Lambdas) 
 		{
 			// actionIndex indexes lambdas, so it must be 0, 1 or 2.
-			normal += new KeyAction ("fbx", act.stringValue, act.floatArray, lambdas [act.actionIndex]);
+			actionOperator += new KeyAction ("fbx", act.stringValue, act.floatArray, lambdas [act.actionIndex]);
 			// rotate actions also start at a random roll about local forward.
 			if (act.actionIndex == 0)
 				transform.Rotate (Vector3.forward * UnityEngine.Random.Range (0.0f, 360.0f));
