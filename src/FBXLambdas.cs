@@ -22,7 +22,7 @@ public class FBXLambdas : MonoBehaviour
 			// actionIndex indexes lambdas, so it must be 0, 1 or 2.
 			actionOperator += new KeyAction ("fbx", act.stringValue, act.floatArray, lambdas [act.actionIndex]);
 			// rotate actions also start at a random roll about local forward.
-			if (act.actionIndex == 0)
+			if (act.actionIndex == ROTATE)
 				transform.Rotate (Vector3.forward * UnityEngine.Random.Range (0.0f, 360.0f));
 
 		}
