@@ -36,11 +36,11 @@ public class FBXLambdas : MonoBehaviour
 		public string stringValue;
 		public float[] floatArray;
 
-		public FBXAction(int actionIndex, string stringV, float[] v)
+		public FBXAction(int actionIndex, string stringValue, float[] floatArray)
 		{
 			this.actionIndex = actionIndex;
-			this.stringValue = stringV;
-			this.floatArray = v;
+			this.stringValue = stringValue;
+			this.floatArray = floatArray;
 		}
 	}
 
