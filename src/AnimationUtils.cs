@@ -118,7 +118,7 @@ public static class AnimationUtils  {
     /// <param name="animation"></param>
     /// <param name="value"></param>
     /// <param name="clipIndex"></param>
-    public static void SetTime(this Animation animation, float value, int clipIndex = 0, float animaRangeStart = 0, float animRangeEnd = 1f)
+    public static void SetTime(this Animation animation, float value, int clipIndex = 0, float animRangeStart = 0, float animRangeEnd = 1f)
     {
         string firstClipName = GetClipName(animation, clipIndex);
         if (string.IsNullOrEmpty(firstClipName))
@@ -130,7 +130,7 @@ public static class AnimationUtils  {
         // The range bounds are fractions of the clip length: 0.1–0.9 on a 2 s clip clamps to
         // 0.2–1.8 s.
         float time = animation[firstClipName].length;
-        value = Mathf.Clamp(value, animaRangeStart * time, animRangeEnd * time);
+        value = Mathf.Clamp(value, animRangeStart * time, animRangeEnd * time);
         animation[firstClipName].enabled = true;
         animation[firstClipName].weight = 1.0f;
         animation[firstClipName].time = value;
