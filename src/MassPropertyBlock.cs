@@ -302,14 +302,14 @@ public class MassPropertyBlock : MonoBehaviour
                 {
                     // A property added to the list after its group was created has no captured
                     // source value, so it is skipped.
-                    MaterialPropertyValue p1;
-                    if (!materialGroup.defaultProperties.TryGetValue(properties[i].definition, out p1))
+                    MaterialPropertyValue defaultValue;
+                    if (!materialGroup.defaultProperties.TryGetValue(properties[i].definition, out defaultValue))
                         continue;
-                    MaterialPropertyValue p2 =
-                        Lerp(p1, properties[i].value, appliedWeight);
+                    MaterialPropertyValue blendedValue =
+                        Lerp(defaultValue, properties[i].value, appliedWeight);
                     SetPropertyBlockProperty(materialPropertyBlock,
                                              properties[i].definition,
-                            p2);
+                            blendedValue);
                 }
             }
             else
