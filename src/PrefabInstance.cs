@@ -41,7 +41,7 @@ public class PrefabInstance : MonoBehaviour
             // build a scene to instance in
             if (transform.childCount == 0)
             {
-                var pfb = (GameObject)Instantiate(prefab);
+                var pfb = Instantiate(prefab);
                 pfb.name = prefab.name;
                 // Parenting keeps world values, so the prefab's rotation and scale are put back as
                 // local values.
