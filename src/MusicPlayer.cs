@@ -39,9 +39,7 @@ public class MusicPlayer : MonoBehaviour
         availableIndexes.RemoveAt(rng);
 
 
-        AudioClip _selectedTrack = Clips[selectedTrack];
-
-        MpPlayer.clip = _selectedTrack;
+        MpPlayer.clip = Clips[selectedTrack];
         MpPlayer.Play();
     }
 
