@@ -38,8 +38,7 @@ namespace TimelineExtension
 				return Playable.Create(graph, 0);
 			}
 
-			var play = UnityEventPlayable.Create(graph, evt);
-			return play;
+			return UnityEventPlayable.Create(graph, evt);
 		}
 	}
 }
