@@ -16,13 +16,13 @@ public class FBXLambdas : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		ActionOperator normal = ActionOperator.Get (gameObject);
+		ActionOperator actionOperator = ActionOperator.Get (gameObject);
 		foreach (FBXAction act in v3Lambdas) 
 		{
 			// actionIndex indexes lambdas, so it must be 0, 1 or 2.
-			normal += new KeyAction ("fbx", act.stringValue, act.floatArray, lambdas [act.actionIndex]);
+			actionOperator += new KeyAction ("fbx", act.stringValue, act.floatArray, lambdas [act.actionIndex]);
 			// rotate actions also start at a random roll about local forward.
-			if (act.actionIndex == 0)
+			if (act.actionIndex == ROTATE)
 				transform.Rotate (Vector3.forward * UnityEngine.Random.Range (0.0f, 360.0f));
 
 		}
@@ -36,11 +36,11 @@ public class FBXLambdas : MonoBehaviour
 		public string stringValue;
 		public float[] floatArray;
 
-		public FBXAction(int actionIndex, string stringV, float[] v)
+		public FBXAction(int actionIndex, string stringValue, float[] floatArray)
 		{
 			this.actionIndex = actionIndex;
-			this.stringValue = stringV;
-			this.floatArray = v;
+			this.stringValue = stringValue;
+			this.floatArray = floatArray;
 		}
 	}
 
