@@ -14,7 +14,7 @@ public class KeypadApp_InputListener : InputListener {
 
         // Characters not found in this string are ignored. Everything else is parsed and passed to
         // the keypad as a digit.
-        if (!"01234566789".Contains (_char))
+        if (!"0123456789".Contains (_char))
             return; 
 
         m_KeypadApp.InputDigit (int.Parse (_char), false);
